@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Static, so one toggle pauses every rotating camera at once.
+/// </summary>
+public class CFX_Demo_RotateCamera : MonoBehaviour {
+	
+	public static bool rotating = true;
+	
+	public Transform rotationCenter;
+	
+	public float speed = 30;
+	
+	void Update(){
+		if (rotating) transform.RotateAround(rotationCenter.position, Vector3.up, speed * Time.deltaTime);
+	}
+	
+}
