@@ -461,6 +461,7 @@ public class LevelManager : MonoBehaviour
             {
                 time = 0f;
                 ResourcesManager.instance.ExtraTime = 0;
+                gameOver = true;
                 //MANDAR PARA A TELA DE FIM DE JOGO, ROLA O LUGAR DO VICIOO. Time's Up or movement
                 UILevelManager.instance.ShowPanel(UILevelPanelType.TimeOver);
             }
@@ -480,6 +481,7 @@ public class LevelManager : MonoBehaviour
     public void OnPlayerWithoutMovements()
     {
         //SHOW THE PANEL ON SCREEN
+        gameOver = true;
         UILevelManager.instance.ShowPanel(UILevelPanelType.MovementOver);
     }
 
@@ -490,6 +492,7 @@ public class LevelManager : MonoBehaviour
     public void OnSudokuSolved()
     {
         Debug.Log("Solved Correctly!");
+        gameOver = true;
         
 
         // Steps run in this order because rewards depend on the stars from SettleScoreAndStars,
@@ -814,6 +817,7 @@ public class LevelManager : MonoBehaviour
     public void CheckBuyMoreTime()
     {
         bool isVideoReady = true;
+        gameOver = false;
 
         // The flag is fixed to true here, so the extra 20 seconds is always granted.
         if (isVideoReady)
@@ -830,6 +834,7 @@ public class LevelManager : MonoBehaviour
     internal void CheckBuyMoreMovements()
     {
         bool isVideoReady = true;
+        gameOver = false;
 
         if (isVideoReady)
         {

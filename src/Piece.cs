@@ -149,7 +149,7 @@ public class Piece : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHan
 	{
         if (!LockedByRoulette)
         {
-			SfxManager.instance.PlaySfx (0);
+			SfxManager.instance.PlaySfx (0, 0);
 
         float moveSpeedKeybd = 0;
         // The value is read again from the parent cell, because the cell's value may have changed

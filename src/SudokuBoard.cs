@@ -74,6 +74,7 @@ public class SudokuBoard : MonoBehaviour
         // a destroyed board.
         LevelManager.OnClueUse += ImplementClue;
         LevelManager.OnSuperClueUse += ImplementSuperClue;
+        LevelManager.OnCorrectorUse += ClearAllIncorrectCells;
 
     }
 
@@ -81,6 +82,7 @@ public class SudokuBoard : MonoBehaviour
     {
         LevelManager.OnClueUse -= ImplementClue;
         LevelManager.OnSuperClueUse -= ImplementSuperClue;
+        LevelManager.OnCorrectorUse -= ClearAllIncorrectCells;
     }
 
     void LoadCells(List<CellData> cellDataList)

@@ -32,15 +32,15 @@ public class TutorialPanelController : MonoBehaviour
 			break;
 		case KoalaMood.Tutorial:
 			koalaAnimator.SetInteger ("Mood", 1);
-			SfxManager.instance.PlaySfx (SoundType.GameSounds, (int)GameSound.Talking);
+			SfxManager.instance.PlaySfx ((int)SoundType.GameSounds, (int)GameSound.Talking);
 			break;
 		case KoalaMood.Sad:
 			koalaAnimator.SetInteger ("Mood", 2);
-			SfxManager.instance.PlaySfx (SoundType.GameSounds, (int)GameSound.Sad);
+			SfxManager.instance.PlaySfx ((int)SoundType.GameSounds, (int)GameSound.Sad);
 			break;
 		case KoalaMood.Happy:
 			koalaAnimator.SetInteger ("Mood", 3);
-			SfxManager.instance.PlaySfx (SoundType.GameSounds, (int)GameSound.Happy);
+			SfxManager.instance.PlaySfx ((int)SoundType.GameSounds, (int)GameSound.Happy);
 			break;
 		}
 		koalaMessage.text = text;

@@ -1,0 +1,9 @@
+/// <summary>
+/// The mode the player entered from the main menu.
+/// </summary>
+public enum GameMode
+{
+    Adventure,
+    Classic,
+    Sudokus
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// What the purchase result panel reports.
+/// </summary>
+public enum PurchaseResult
+{
+    Succes,
+    CoinsFailed,
+    VideoFailed
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The moments an alien speaks.
+/// </summary>
+public enum typeVoices
+{
+    Drag
+}
