@@ -91,7 +91,8 @@ public class CellGrid : MonoBehaviour, IDropHandler, IPointerClickHandler
     public void OnDrop(PointerEventData eventData)
     {
         Piece piece = eventData.pointerDrag.GetComponent<Piece>();
-        if (piece == null || piece.initialCell == this || blockDropPiece
+        // Only a piece that really is being dragged (the roulette's centre, or one in pen) lands here.
+        if (piece == null || !piece.dragging || piece.initialCell == this || blockDropPiece
             || drawMode == DrawCellMode.Solved || drawMode == DrawCellMode.Hinted)
         {
             return;

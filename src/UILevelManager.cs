@@ -71,7 +71,7 @@ public class UILevelManager : MonoBehaviour
         ResourcesManager.OnCorrectorChange += UpdateCorrectorText;
         CheckInternet.OnNoConnection += ShowNoConnection;
         CheckInternet.OnWithConnection += HideNoConnection;
-        TutorialPanelController.OnContinueToNextStepTutorial += HideKoalaMessage;
+        TutorialPanelController.OnContinueToNextStepTutorial += PlayContinueSound;
 
         UpdateClueText(0);
         UpdateSuperClueText(0);
@@ -92,7 +92,7 @@ public class UILevelManager : MonoBehaviour
         ResourcesManager.OnCorrectorChange -= UpdateCorrectorText;
         CheckInternet.OnNoConnection -= ShowNoConnection;
         CheckInternet.OnWithConnection -= HideNoConnection;
-        TutorialPanelController.OnContinueToNextStepTutorial -= HideKoalaMessage;
+        TutorialPanelController.OnContinueToNextStepTutorial -= PlayContinueSound;
     }
 
     private void Update()
@@ -197,6 +197,11 @@ public class UILevelManager : MonoBehaviour
     {
         koalaPanel.SetActive(true);
         tutorialPanel.ShowKoalaMessage(mood, text);
+    }
+
+    private void PlayContinueSound()
+    {
+        SfxManager.instance.PlaySfx((int)SFXBuckets.Interface, 3);
     }
 
     public void HideKoalaMessage()
