@@ -567,7 +567,7 @@ public static class Scenes
         for (int h = 0; h < pointsAt.Length; h++)
         {
             GameObject hand = Obj("hand-" + h, ui.handsManager.transform);
-            Label("text", hand.transform, "(a hand points at " + pointsAt[h] + ")");
+            Label("hand", hand.transform, "points at " + pointsAt[h]);
             hand.SetActive(false);
             ui.handsManager.hands.Add(hand);
         }
