@@ -79,8 +79,7 @@ public class WorldMapManager : MonoBehaviour
         {
             SudokuLevel level = LevelLibrary.instance.sudokuLevels[i];
             levelButtons[i].interactable = level.unlocked;
-            levelButtons[i].GetComponentInChildren<Text>().text = (i + 1) + " " + new string('*', level.stars)
-                + (LevelLibrary.instance.worlds[level.numWorld].unlocked ? "" : " (locked world)");
+            levelButtons[i].GetComponentInChildren<Text>().text = (i + 1) + " " + new string('*', level.stars);
         }
     }
 

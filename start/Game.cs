@@ -119,7 +119,10 @@ public static class Game
         }
         if (text != null && text.enabled && text.text.Length > 0)
             screen.AppendLine(indent + go.name + (text.text.StartsWith(":") ? " " : ": ") + text.text);
-        bool panel = go.GetComponent<Animator>() != null && go.GetComponent<Image>() != null;
+        Image image = go.GetComponent<Image>();
+        if (image != null && image.enabled && image.sprite != null && go.transform.childCount == 0)
+            screen.AppendLine(indent + go.name + ": (" + image.sprite.name + ")");
+        bool panel = go.GetComponent<Animator>() != null && image != null && go.transform.childCount > 0;
         if (panel) screen.AppendLine(indent + "-- " + go.name + " --");
         foreach (Transform child in go.transform.children()) Describe(child.gameObject, panel ? depth + 1 : depth, screen);
     }

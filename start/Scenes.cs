@@ -149,8 +149,6 @@ public static class Scenes
         Item("Booster", "Corrector5", shop.PurchaseCorrectorPack2, "5 correctors: 80 coins");
         Item("Booster", "Corrector10", shop.PurchaseCorrectorPack3, "10 correctors: 140 coins");
         Item("Shop", "CloseShop", shop.HideShop, "X");
-        foreach (Button video in items.GetComponentsInChildren<Button>(true))
-            if (video.name.StartsWith("Video")) video.gameObject.AddComponent<DeactivateButtonIfNoVideos>();
 
         if (texts is LocalizationUpdateClassicMenu classic)
         {
@@ -567,7 +565,7 @@ public static class Scenes
         for (int h = 0; h < pointsAt.Length; h++)
         {
             GameObject hand = Obj("hand-" + h, ui.handsManager.transform);
-            Label("hand", hand.transform, "points at " + pointsAt[h]);
+            Label("hand", hand.transform, "-> " + pointsAt[h]);
             hand.SetActive(false);
             ui.handsManager.hands.Add(hand);
         }
