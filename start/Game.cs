@@ -119,6 +119,8 @@ public static class Game
         }
         if (text != null && text.enabled && text.text.Length > 0)
             screen.AppendLine(indent + go.name + (text.text.StartsWith(":") ? " " : ": ") + text.text);
+        Animation animation = go.GetComponent<Animation>();
+        if (animation != null && animation.isPlaying) screen.AppendLine(indent + go.name + " (playing)");
         Image image = go.GetComponent<Image>();
         if (image != null && image.enabled && image.sprite != null && go.transform.childCount == 0)
             screen.AppendLine(indent + go.name + ": (" + image.sprite.name + ")");

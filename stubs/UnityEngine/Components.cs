@@ -33,9 +33,18 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
+        /// <summary>How long a play lasts.</summary>
+        public float length = 2f;
         public int timesPlayed;
-        public bool isPlaying { get { return timesPlayed > 0; } }
-        public bool Play() { timesPlayed++; return true; }
+        float playedAt;
+        public bool isPlaying { get { return timesPlayed > 0 && Time.time - playedAt < length; } }
+
+        public bool Play()
+        {
+            timesPlayed++;
+            playedAt = Time.time;
+            return true;
+        }
     }
 
     public class ParticleSystem : Component
