@@ -145,6 +145,8 @@ public class ShopManager : MonoBehaviour
 
     public void WatchVideoToObtainClassicEnergy()
     {
+        // The video can be asked for with the shop closed, so the day is taken again here.
+        dayOfWeek = DateTime.Now.DayOfWeek;
         PriledexSystem.AdsManager.Instance.OnAdShowComplete += ReclaimEnergyClassic;
         PriledexSystem.AdsManager.Instance.OnAdShowFail += OnFailedToReclaim;
         PriledexSystem.AdsManager.Instance.OnAdShowSkip += OnFailedToReclaim;

@@ -100,13 +100,13 @@ public static class Scenes
     {
         ShopManager shop = panel.AddComponent<ShopManager>();
         Transform p = panel.transform;
-        Text title = Label("title", p);
+        Text title = Label("title", p, LocalizationText.GetText("shop"));
         shop.quantCoins = Label("coins", p);
-        Text coins = Button("Coins", p, shop.ShowShopCoinElements).GetComponentInChildren<Text>(true);
-        Text energy = Button("Energy", p, shop.ShowShopEnergyElements).GetComponentInChildren<Text>(true);
-        Text time = Button("Time", p, shop.ShowShopTimeElements).GetComponentInChildren<Text>(true);
-        Text moves = Button("Moves", p, shop.ShowShopMoveElements).GetComponentInChildren<Text>(true);
-        Text boosters = Button("Boosters", p, shop.ShowShopBoosterElements).GetComponentInChildren<Text>(true);
+        Text coins = Button("Coins", p, shop.ShowShopCoinElements, LocalizationText.GetText("coinsShopSelection")).GetComponentInChildren<Text>(true);
+        Text energy = Button("Energy", p, shop.ShowShopEnergyElements, LocalizationText.GetText("energyShopSelection")).GetComponentInChildren<Text>(true);
+        Text time = Button("Time", p, shop.ShowShopTimeElements, LocalizationText.GetText("timeShopSelection")).GetComponentInChildren<Text>(true);
+        Text moves = Button("Moves", p, shop.ShowShopMoveElements, LocalizationText.GetText("moveShopSelection")).GetComponentInChildren<Text>(true);
+        Text boosters = Button("Boosters", p, shop.ShowShopBoosterElements, LocalizationText.GetText("boosterShopSelection")).GetComponentInChildren<Text>(true);
         shop.shop = Obj("Items", p);
         Transform items = shop.shop.transform;
 
@@ -125,34 +125,33 @@ public static class Scenes
             store.onPurchaseFailed.AddListener(shop.PurchaseFailed);
             Item("Coins", name, store.Purchase, label);
         }
-        CoinPack("CoinPack1", "coins_200", shop.PurchaseCoinsPack1, "200 coins (store)");
-        CoinPack("CoinPack2", "coins_500", shop.PurchaseCoinsPack2, "500 coins (store)");
-        Item("Coins", "VideoCoins", shop.WatchVideoToObtainCoins, "video: 10 coins");
-        Item("Energy", "AdventureEnergy3", shop.PurchaseEnergyAdventurePack1, "3 adventure energy: 30 coins");
-        Item("Energy", "AdventureEnergy5", shop.PurchaseEnergyAdventurePack2, "5 adventure energy: 45 coins");
-        Item("Energy", "VideoAdventureEnergy", shop.WatchVideoToObtainAdventureEnergy, "video: 1 adventure energy");
-        Button classicVideo = Item("Energy", "VideoClassicEnergy", shop.WatchVideoToObtainClassicEnergy, "video: classic energy");
+        CoinPack("CoinPack1", "coins_200", shop.PurchaseCoinsPack1, LocalizationText.GetText("shopCoinPack1"));
+        CoinPack("CoinPack2", "coins_500", shop.PurchaseCoinsPack2, LocalizationText.GetText("shopCoinPack2"));
+        Item("Coins", "VideoCoins", shop.WatchVideoToObtainCoins, LocalizationText.GetText("shopVideoCoins"));
+        Item("Energy", "AdventureEnergy3", shop.PurchaseEnergyAdventurePack1, LocalizationText.GetText("shopAdventureEnergy3"));
+        Item("Energy", "AdventureEnergy5", shop.PurchaseEnergyAdventurePack2, LocalizationText.GetText("shopAdventureEnergy5"));
+        Item("Energy", "VideoAdventureEnergy", shop.WatchVideoToObtainAdventureEnergy, LocalizationText.GetText("shopVideoAdventureEnergy"));
+        Button classicVideo = Item("Energy", "VideoClassicEnergy", shop.WatchVideoToObtainClassicEnergy, LocalizationText.GetText("shopVideoClassicEnergy"));
         shop.quantClassicVideoEnergy = Label("classic-energy-per-video", classicVideo.transform);
-        Item("Time", "Time15", shop.PurchaseTimePack1, "15 s: 15 coins");
-        Item("Time", "Time30", shop.PurchaseTimePack2, "30 s: 25 coins");
-        Item("Time", "Time60", shop.PurchaseTimePack3, "60 s: 40 coins");
-        Item("Move", "Moves1", shop.PurchaseMovePack1, "1 move: 15 coins");
-        Item("Move", "Moves5", shop.PurchaseMovePack2, "5 moves: 25 coins");
-        Item("Move", "Moves10", shop.PurchaseMovePack3, "10 moves: 40 coins");
-        Item("Booster", "Clue1", shop.PurchaseCluePack1, "1 clue: 10 coins");
-        Item("Booster", "Clue5", shop.PurchaseCluePack2, "5 clues: 40 coins");
-        Item("Booster", "Clue10", shop.PurchaseCluePack3, "10 clues: 70 coins");
-        Item("Booster", "SuperClue1", shop.PurchaseSuperCluePack1, "1 super clue: 30 coins");
-        Item("Booster", "SuperClue5", shop.PurchaseSuperCluePack2, "5 super clues: 120 coins");
-        Item("Booster", "SuperClue10", shop.PurchaseSuperCluePack3, "10 super clues: 210 coins");
-        Item("Booster", "Corrector1", shop.PurchaseCorrectorPack1, "1 corrector: 20 coins");
-        Item("Booster", "Corrector5", shop.PurchaseCorrectorPack2, "5 correctors: 80 coins");
-        Item("Booster", "Corrector10", shop.PurchaseCorrectorPack3, "10 correctors: 140 coins");
+        Item("Time", "Time15", shop.PurchaseTimePack1, LocalizationText.GetText("shopTime15"));
+        Item("Time", "Time30", shop.PurchaseTimePack2, LocalizationText.GetText("shopTime30"));
+        Item("Time", "Time60", shop.PurchaseTimePack3, LocalizationText.GetText("shopTime60"));
+        Item("Move", "Moves1", shop.PurchaseMovePack1, LocalizationText.GetText("shopMoves1"));
+        Item("Move", "Moves5", shop.PurchaseMovePack2, LocalizationText.GetText("shopMoves5"));
+        Item("Move", "Moves10", shop.PurchaseMovePack3, LocalizationText.GetText("shopMoves10"));
+        Item("Booster", "Clue1", shop.PurchaseCluePack1, LocalizationText.GetText("shopClue1"));
+        Item("Booster", "Clue5", shop.PurchaseCluePack2, LocalizationText.GetText("shopClue5"));
+        Item("Booster", "Clue10", shop.PurchaseCluePack3, LocalizationText.GetText("shopClue10"));
+        Item("Booster", "SuperClue1", shop.PurchaseSuperCluePack1, LocalizationText.GetText("shopSuperClue1"));
+        Item("Booster", "SuperClue5", shop.PurchaseSuperCluePack2, LocalizationText.GetText("shopSuperClue5"));
+        Item("Booster", "SuperClue10", shop.PurchaseSuperCluePack3, LocalizationText.GetText("shopSuperClue10"));
+        Item("Booster", "Corrector1", shop.PurchaseCorrectorPack1, LocalizationText.GetText("shopCorrector1"));
+        Item("Booster", "Corrector5", shop.PurchaseCorrectorPack2, LocalizationText.GetText("shopCorrector5"));
+        Item("Booster", "Corrector10", shop.PurchaseCorrectorPack3, LocalizationText.GetText("shopCorrector10"));
         Item("Shop", "CloseShop", shop.HideShop, "X");
 
         if (texts is LocalizationUpdateClassicMenu classic)
         {
-            classic.shop = title;
             classic.coinsShopSelection = coins;
             classic.energyShopSelection = energy;
             classic.timeShopSelection = time;
@@ -337,9 +336,9 @@ public static class Scenes
         texts.shop = Button("Shop", d, Show(ClassicUIPanelType.Shop)).GetComponentInChildren<Text>(true);
         texts.showResources = Button("Resources", d, Show(ClassicUIPanelType.Resources)).GetComponentInChildren<Text>(true);
         texts.settings = Button("Settings", d, Show(ClassicUIPanelType.Settings)).GetComponentInChildren<Text>(true);
-        ui.loginButton = Button("Login", d, ui.SwitchToAuth, "Sign in");
+        ui.loginButton = Button("Login", d, ui.SwitchToAuth, LocalizationText.GetText("login"));
         ui.cross = Obj("guest", ui.loginButton.transform);
-        Button("Menu", d, ui.LoadMainMenu);
+        Button("Menu", d, ui.LoadMainMenu, LocalizationText.GetText("returnToMainMenu"));
 
         ui.difficultyPanel = Panel("DifficultyPanel", c);
         Transform f = ui.difficultyPanel.transform;
