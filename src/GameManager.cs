@@ -173,9 +173,10 @@ public class GameManager : MonoBehaviour
     {
         double diff = 1 - RechargeTimeManager.instance.dailyPrizeAccumulator;
 
-        // Whole hours come from the integer part and minutes from the fractional part times 60.
-        int hours = (int)(maxTimeRefillDailyPrize * diff);
-        int minutes = (int)(((maxTimeRefillDailyPrize * diff) % 1) * 60);
+        // Whole minutes are counted first, with room for rounding errors, then split into hours and minutes.
+        int totalMinutes = (int)(maxTimeRefillDailyPrize * diff * 60 + 1e-6);
+        int hours = totalMinutes / 60;
+        int minutes = totalMinutes % 60;
          
         return string.Format("{0:00}:{1:00}", hours, minutes);
     }

@@ -173,7 +173,7 @@ public class SudokuLogicBasicGeneratorKit : ISudokuLogic
 		CreateClues (sudoku, numCellsSolved);
 		int pre = 0;
 		// pre < 1 allows at most one refill-then-trim pass, so the loop never runs more than once.
-		while (FillEmptyGroups (sudoku) && pre < 1) {
+		while (pre < 1 && FillEmptyGroups (sudoku)) {
 			RemoveClues (sudoku, numCellsSolved);
 			pre++;
 		}
