@@ -44,7 +44,6 @@ public class UILevelManager : MonoBehaviour
     {
         UILevelPanelType.Settings, UILevelPanelType.Correct, UILevelPanelType.TimeOver, UILevelPanelType.MovementOver
     };
-    private bool pausedBeforePanel;
 
     private void Awake()
     {
@@ -97,6 +96,12 @@ public class UILevelManager : MonoBehaviour
 
     private void Update()
     {
+        // The countdown may end under a pausing panel; the clocks stay stopped until it closes.
+        if (AnyPausingPanelOpen() && !LevelManager.instance.Paused)
+        {
+            LevelManager.instance.Paused = true;
+        }
+
         switch (LevelManager.instance.gameplayType)
         {
             case GameplayType.Time:
@@ -138,9 +143,8 @@ public class UILevelManager : MonoBehaviour
     public void ShowPanel(UILevelPanelType type)
     {
         SfxManager.instance.PlaySfx((int)SFXBuckets.Interface, 2);
-        if (pausingPanels.Contains(type) && !AnyPausingPanelOpen())
+        if (pausingPanels.Contains(type))
         {
-            pausedBeforePanel = LevelManager.instance.Paused;
             LevelManager.instance.Paused = true;
         }
 
@@ -170,9 +174,10 @@ public class UILevelManager : MonoBehaviour
         }
 
         panels[(int)type].SetActive(false);
+        // The clocks run again unless the countdown or a walkthrough still holds them.
         if (pausingPanels.Contains(type) && !AnyPausingPanelOpen())
         {
-            LevelManager.instance.Paused = pausedBeforePanel;
+            LevelManager.instance.Paused = countDown.activeSelf || LevelManager.instance.sudoku.tutorial || LevelManager.instance.tutorialClassic;
         }
     }
 
@@ -186,6 +191,9 @@ public class UILevelManager : MonoBehaviour
     /// </summary>
     private void ShowResult()
     {
+        // A last move or clue that wins the level has already spent the moves: the win is what shows.
+        panels[(int)UILevelPanelType.TimeOver].SetActive(false);
+        panels[(int)UILevelPanelType.MovementOver].SetActive(false);
         LevelManager level = LevelManager.instance;
         scoreText.text = level.gameplayType == GameplayType.Movement ? level.score.ToString() : FormatTime(level.score);
         starsText.text = level.gameplayType == GameplayType.Classic ? "" : new string('*', level.stars);

@@ -1,9 +1,9 @@
 // Stand-in for the game engine's event system (UnityEngine.EventSystems): the handler interfaces,
 // PointerEventData, and Pointer, which the start uses as the player's mouse on named objects. A
+// click or a drag reaches only an active object whose Image (if it has one) is a raycast target; a
 // click goes to the nearest click handler (a Button among them) on the object or above it; a drag
-// starts only on an active object whose Image is a raycast target, drops on the nearest drop
-// handler of the target, then ends on the dragged object; enter and exit follow the pointer.
-// Not the engine: there is no raycasting over screen positions.
+// starts there, drops on the nearest drop handler of the target, then ends on the dragged object;
+// enter and exit follow the pointer. Not the engine: there is no raycasting over screen positions.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
@@ -64,6 +64,8 @@ namespace UnityEngine.EventSystems
         public static bool Click(GameObject go)
         {
             if (!go || !go.activeInHierarchy) return false;
+            Image image = go.GetComponent<Image>();
+            if (image != null && !image.raycastTarget) return false;
             MoveTo(go);
             Input.PressMouseButton(0);
             Engine.Frame();
