@@ -292,6 +292,10 @@ public class MenuJobsTests
             GameManager.instance.tutorialClassicCompleted = true;
             LevelLibrary.instance.sudokuLevels[4].unlocked = true;
             LevelLibrary.instance.sudokuLevels[3].stars = 2;
+            LevelLibrary.instance.sudokuLevels[3].score = 50;
+            LevelLibrary.instance.worlds[1].unlocked = true;
+            Stock.ExtraTime = 12.5f;
+            Stock.ExtraMove = 4;
         });
         Play.Do("click Adventure", "click Level-5");
         Play.Restart();
@@ -305,6 +309,7 @@ public class MenuJobsTests
         Assert.Equal((80, 2, 4, 4), (Stock.Coins, Stock.Corrector, Stock.EnergyAdventure, Stock.EnergyClassic));
         Assert.True(LevelLibrary.instance.sudokuLevels[4].unlocked);
         Assert.Equal(2, LevelLibrary.instance.TotalStars);
+        Assert.Equal((50f, true, 12.5f, 4), (LevelLibrary.instance.sudokuLevels[3].score, LevelLibrary.instance.worlds[1].unlocked, Stock.ExtraTime, Stock.ExtraMove));
         Assert.True(GameManager.instance.tutorialAdventureCompleted && GameManager.instance.tutorialClassicCompleted);
         Assert.Equal((-20f, -80f), (GameManager.instance.VolumeSFX, GameManager.instance.VolumeMusic));
         Play.Do("click Classic", "click Continue", "wait 1");
