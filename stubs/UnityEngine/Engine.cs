@@ -98,7 +98,6 @@ namespace UnityEngine
         /// until it has set every field, then all of them, in creation order.</summary>
         public static void Build(Action builder)
         {
-            int before = objects.Count;
             building++;
             try { builder(); }
             finally { building--; }
