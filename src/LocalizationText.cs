@@ -11,12 +11,9 @@ public static class LocalizationText
 
     private static Dictionary<string, string> texts;
 
-    public static string Language { get; private set; }
-
     public static void SetLanguage(string language)
     {
         texts = new Dictionary<string, string>();
-        Language = language;
         TextAsset file = (TextAsset)Resources.Load("Localization/" + language);
         foreach (string line in file.text.Split('\n'))
         {

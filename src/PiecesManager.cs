@@ -72,11 +72,6 @@ public class PiecesManager : MonoBehaviour
         }
     }
 
-    public Piece CenterPiece()
-    {
-        return roulette.roulettePieces.Find(r => r.numPosition == centerAnchor).piece.GetComponent<Piece>();
-    }
-
     /// <summary>
     /// Turns the roulette the shorter way until the piece stands at the centre.
     /// </summary>

@@ -48,6 +48,14 @@ static class Build
         return go;
     }
 
+    /// <summary>An inactive panel that shows one localized text.</summary>
+    public static GameObject MessagePanel(string name, Transform parent, string textKey)
+    {
+        GameObject panel = Panel(name, parent);
+        Label("text", panel.transform, LocalizationText.GetText(textKey));
+        return panel;
+    }
+
     public static Sprite Blank(string name) { return new Sprite(name); }
 
     public static GameObject Canvas()
@@ -56,10 +64,5 @@ static class Build
         canvas.tag = "Canvas";
         Obj("Main Camera", null).AddComponent<Camera>().tag = "MainCamera";
         return canvas;
-    }
-
-    public static void Text(Action<Text> field, Transform parent, string name)
-    {
-        field(Label(name, parent));
     }
 }

@@ -12,8 +12,6 @@ using static Build;
 
 public static class Scenes
 {
-    public static readonly string[] Names = { "Login", "MainMenu", "WorldMap", "ClassicMenu", "Level" };
-
     /// <summary>Registers the game's scenes in build order.</summary>
     public static void Register()
     {
@@ -82,10 +80,8 @@ public static class Scenes
         MainMenuManager menu = Add<MainMenuManager>("MainMenuManager", canvas.transform);
         Button adventure = Button("Adventure", canvas.transform, menu.LoadWorldMap);
         menu.classicMode = Button("Classic", canvas.transform, menu.LoadClassicMenu);
-        menu.loadingPanel = Panel("LoadingPanel", canvas.transform);
-        Label("text", menu.loadingPanel.transform, LocalizationText.GetText("loading"));
-        menu.noConnectionPanel = Panel("NoConnectionPanel", canvas.transform);
-        Label("text", menu.noConnectionPanel.transform, LocalizationText.GetText("noConnection"));
+        menu.loadingPanel = MessagePanel("LoadingPanel", canvas.transform, "loading");
+        menu.noConnectionPanel = MessagePanel("NoConnectionPanel", canvas.transform, "noConnection");
 
         LocalizationUpdateAdventureMenu adventureTexts = canvas.AddComponent<LocalizationUpdateAdventureMenu>();
         adventureTexts.play = adventure.GetComponentInChildren<Text>(true);
@@ -233,10 +229,8 @@ public static class Scenes
 
         map.purchaseResultPanel = Panel("PurchaseResultPanel", c);
         map.purchaseManager = PurchaseResultPanel(map.purchaseResultPanel);
-        map.loadingPanel = Panel("LoadingPanel", c);
-        Label("text", map.loadingPanel.transform, LocalizationText.GetText("loading"));
-        map.noConnectionPanel = Panel("NoConnectionPanel", c);
-        Label("text", map.noConnectionPanel.transform, LocalizationText.GetText("noConnection"));
+        map.loadingPanel = MessagePanel("LoadingPanel", c, "loading");
+        map.noConnectionPanel = MessagePanel("NoConnectionPanel", c, "noConnection");
     }
 
     /// <summary>The daily prize wheel: eight prize pieces around a turning wheel, and a marker at the
@@ -388,10 +382,8 @@ public static class Scenes
         ui.ResourcesClassicEnergyText = Label("classic-energy", r);
         Button("CloseResources", r, Hide(ClassicUIPanelType.Resources), "X");
 
-        ui.loadingPanel = Panel("LoadingPanel", c);
-        Label("text", ui.loadingPanel.transform, LocalizationText.GetText("loading"));
-        ui.noConnectionPanel = Panel("NoConnectionPanel", c);
-        Label("text", ui.noConnectionPanel.transform, LocalizationText.GetText("noConnection"));
+        ui.loadingPanel = MessagePanel("LoadingPanel", c, "loading");
+        ui.noConnectionPanel = MessagePanel("NoConnectionPanel", c, "noConnection");
         manager.uiClassic = ui;
     }
 

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; internal set; }
         public static float timeScale = 1f;
 
@@ -29,7 +28,6 @@ namespace UnityEngine
 
     public enum SystemLanguage { English, Spanish }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { LinuxPlayer }
 
     public static class Application
     {
@@ -37,8 +35,6 @@ namespace UnityEngine
 
         /// <summary>Set by the start (the player's network); the game only reads it.</summary>
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
         /// <summary>Spanish when LANG names a Spanish locale, else English.</summary>
         public static SystemLanguage systemLanguage
@@ -92,9 +88,6 @@ namespace UnityEngine
             values[key] = value;
             File.WriteAllLines(FilePath, values.Select(p => p.Key + "=" + p.Value));
         }
-
-        public static bool HasKey(string key) { return Read().ContainsKey(key); }
-        public static void Save() { }
     }
 
     public class TextAsset : Object
@@ -121,7 +114,6 @@ namespace UnityEngine
         public static TextWriter logWriter;
 
         public static void Log(object message) { logWriter?.WriteLine(message); }
-        public static void LogWarning(object message) { logWriter?.WriteLine("Warning: " + message); }
         public static void LogError(object message) { logWriter?.WriteLine("Error: " + message); }
 
         public static void LogException(Exception exception)
@@ -146,23 +138,20 @@ namespace UnityEngine
         public static Vector3 mousePosition;
         static readonly bool[] buttonsDown = new bool[3];
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
         public static bool GetMouseButtonDown(int button) { return buttonsDown[button]; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
+        public static float GetAxis(string axisName) { return 0f; }
 
         public static void PressMouseButton(int button) { buttonsDown[button] = true; }
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
-        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
         internal static void EndFrame()
         {
             Array.Clear(buttonsDown, 0, buttonsDown.Length);
             keysDown.Clear();
-            axes.Clear();
         }
     }
 
@@ -186,6 +175,5 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
 }

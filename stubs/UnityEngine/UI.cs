@@ -21,9 +21,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public int GetListenerCount() { return listeners.Count; }
         public void Invoke() { foreach (UnityAction call in listeners.ToList()) call(); }
 
         internal override UnityEventBase CloneFor(Dictionary<Object, Object> map)
@@ -54,7 +51,6 @@ namespace UnityEngine.UI
         public Type type;
         public bool preserveAspect;
         public bool fillCenter = true;
-        public float fillAmount = 1f;
     }
 
     public class Text : Graphic
