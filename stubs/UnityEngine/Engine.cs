@@ -48,11 +48,10 @@ namespace UnityEngine
         static int pendingScene = -1;
         static AsyncOperation pendingLoad;
         static bool inEndOfFrame;
+        static bool awaitingStart;
 
         /// <summary>Every exception a callback threw, in order; the frame went on after each.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
-
-        internal static IEnumerable<GameObject> Objects { get { return objects.Where(o => !o.destroyed).ToList(); } }
 
         /// <summary>The objects of the loaded scenes (and those kept across loads), in creation order.</summary>
         public static IReadOnlyList<GameObject> AllObjects { get { return objects.Where(o => !o.destroyed).ToList(); } }
@@ -167,6 +166,7 @@ namespace UnityEngine
             overlaps.Clear();
             Exceptions.Clear();
             pendingScene = -1;
+            awaitingStart = false;
             Time.ResetClock();
             Input.EndFrame();
         }
@@ -182,14 +182,17 @@ namespace UnityEngine
 
         static void StartPending()
         {
-            List<MonoBehaviour> pending;
-            while ((pending = LiveBehaviours().Where(b => !b.started).ToList()).Count > 0)
-                foreach (MonoBehaviour b in pending)
+            // Only a behaviour that went live since the last pass can be waiting for its Start.
+            while (awaitingStart)
+            {
+                awaitingStart = false;
+                foreach (MonoBehaviour b in LiveBehaviours().Where(b => !b.started).ToList())
                 {
                     if (b.started || !b.live) continue;
                     b.started = true;
                     Send(b, "Start");
                 }
+            }
         }
 
         // ---------------------------------------------------------------- lifecycle
@@ -241,6 +244,7 @@ namespace UnityEngine
             if (b.enabledFlag && !b.live && !b.destroyed && b.go.activeInHierarchy)
             {
                 b.live = true;
+                awaitingStart |= b is MonoBehaviour && !b.started;
                 b.EngineEnable();
                 Send(b, "OnEnable");
             }
@@ -456,8 +460,6 @@ namespace UnityEngine
             }
             invokes.Add(new Scheduled { owner = owner, at = Time.time + delay, action = () => m.Invoke(owner, null) });
         }
-
-        internal static void CancelInvoke(MonoBehaviour owner) { invokes.RemoveAll(s => s.owner == owner); }
 
         // ---------------------------------------------------------------- Instantiate
 
