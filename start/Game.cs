@@ -33,7 +33,7 @@ public static class Game
     {
         string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return "";
-        string scene = Scene;
+        int scene = Engine.ActiveScene.handle;
         int errors = Engine.Exceptions.Count;
         string reply;
         switch (words[0].ToLowerInvariant())
@@ -54,9 +54,10 @@ public static class Game
                 break;
             default: reply = "commands: " + Commands; break;
         }
-        if (Scene != scene) Engine.Frame();
+        bool loaded = Engine.ActiveScene.handle != scene;
+        if (loaded) Engine.Frame();
         foreach (Exception e in Engine.Exceptions.Skip(errors)) reply += "\nerror: " + e.GetType().Name + ": " + e.Message;
-        if (Scene != scene) reply += "\nscene: " + Scene;
+        if (loaded) reply += "\nscene: " + Scene;
         return reply;
     }
 
@@ -70,7 +71,7 @@ public static class Game
     {
         GameObject go = Find(name);
         if (go == null) return "no " + name + " on the screen";
-        return Pointer.Click(go) ? "ok" : name + " does not react";
+        return UnderTopPanel(go) && Pointer.Click(go) ? "ok" : name + " does not react";
     }
 
     static string Drag(string name, string targetName)
@@ -80,7 +81,30 @@ public static class Game
         GameObject target = Find(targetName);
         if (go == null) return "no " + name + " on the screen";
         if (target == null) return "no " + targetName + " on the screen";
-        return Pointer.Drag(go, target) ? "ok" : name + " cannot be dragged";
+        return UnderTopPanel(go) && UnderTopPanel(target) && Pointer.Drag(go, target) ? "ok" : name + " cannot be dragged";
+    }
+
+    /// <summary>A panel drawn over the screen takes the pointer: only what the topmost open panel
+    /// holds can be reached, or anything when no panel is open.</summary>
+    static bool UnderTopPanel(GameObject go)
+    {
+        GameObject top = null;
+        void Walk(GameObject o)
+        {
+            if (!o.activeInHierarchy || drawnByBoard.Contains(o.name)) return;
+            if (IsPanel(o)) top = o;
+            foreach (Transform child in o.transform.children()) Walk(child.gameObject);
+        }
+        foreach (GameObject root in Engine.AllObjects.Where(o => o.transform.parent == null)) Walk(root);
+        for (Transform t = go.transform; t != null && top != null; t = t.parent)
+            if (t.gameObject == top) return true;
+        return top == null;
+    }
+
+    /// <summary>A panel as look lists it: not a button, with an animator, a picture and contents.</summary>
+    static bool IsPanel(GameObject go)
+    {
+        return go.GetComponent<Button>() == null && go.GetComponent<Animator>() != null && go.GetComponent<Image>() != null && go.transform.childCount > 0;
     }
 
     // ------------------------------------------------------------------ the screen
@@ -124,7 +148,7 @@ public static class Game
         Image image = go.GetComponent<Image>();
         if (image != null && image.enabled && image.sprite != null && go.transform.childCount == 0)
             screen.AppendLine(indent + go.name + ": (" + image.sprite.name + ")");
-        bool panel = go.GetComponent<Animator>() != null && image != null && go.transform.childCount > 0;
+        bool panel = IsPanel(go);
         if (panel) screen.AppendLine(indent + "-- " + go.name + " --");
         foreach (Transform child in go.transform.children()) Describe(child.gameObject, panel ? depth + 1 : depth, screen);
     }
@@ -168,6 +192,13 @@ public static class Game
             screen.AppendLine();
         }
         screen.AppendLine("  (n given rock, [n] your piece, <n> hint, ' marks, * lit cell, . empty)");
+        foreach (GameObject comet in Engine.AllObjects.Where(o => o.name == "comet(Clone)" && o.activeInHierarchy))
+        {
+            Vector3 at = comet.GetComponentInChildren<CFX_Demo_Translate>().transform.position;
+            CellGrid under = cells.Cast<CellGrid>().OrderBy(c => Vector3.Distance(c.transform.position, at)).First();
+            if (Vector3.Distance(under.transform.position, at) <= 30)
+                screen.AppendLine("  a comet flies over cell-" + (under.rowSuperGridIndex + 1) + "-" + (under.colSuperGridIndex + 1));
+        }
         if (marks.Count > 0) screen.AppendLine("  marks: " + string.Join("; ", marks));
         MarkPanel markPanel = UILevelManager.instance != null ? UILevelManager.instance.markPanel : null;
         if (markPanel != null && markPanel.gameObject.activeInHierarchy)

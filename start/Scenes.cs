@@ -342,19 +342,19 @@ public static class Scenes
         texts.selectDifficultyHard = Button("Hard", f, () => ui.NewSudoku(2)).GetComponentInChildren<Text>(true);
         Button("CloseDifficulty", f, Hide(ClassicUIPanelType.Difficulty), "X");
 
-        ui.shopPanel = Panel("ShopPanel", c);
-        ui.shopManager = Shop(ui.shopPanel, texts);
-
         ui.needEnergyPanel = Panel("NeedEnergyPanel", c);
         Transform n = ui.needEnergyPanel.transform;
         texts.titleNotEnoughEnergy = Label("title", n);
         texts.text1NotEnoughEnergy = Label("text1", n);
         texts.text2NotEnoughEnergy = Label("text2", n);
-        Button ask = Button("Ask", n, ui.shopManager.WatchVideoToObtainClassicEnergy);
+        Button ask = Button("Ask", n, () => ui.shopManager.WatchVideoToObtainClassicEnergy());
         ask.gameObject.AddComponent<DeactivateButtonIfNoVideos>();
         texts.askNotEnoughEnergy = ask.GetComponentInChildren<Text>(true);
         texts.buyNotEnoughEnergy = Button("Buy", n, Show(ClassicUIPanelType.Shop)).GetComponentInChildren<Text>(true);
         texts.hide = Button("CloseEnergy", n, Hide(ClassicUIPanelType.NeedEnergy), "X").GetComponentInChildren<Text>(true);
+        // The shop is drawn over the need-energy panel, whose Buy opens it.
+        ui.shopPanel = Panel("ShopPanel", c);
+        ui.shopManager = Shop(ui.shopPanel, texts);
 
         ui.settingsPanel = Panel("SettingsPanel", c);
         Transform s = ui.settingsPanel.transform;
@@ -452,7 +452,8 @@ public static class Scenes
         hintPoof.AddComponent<CFX_AutoDestructShuriken>();
         hintPoof.AddComponent<CFX_ShurikenThreadFix>();
         GameObject comet = Effect("comet", 2f);
-        CFX_Demo_Translate flight = comet.AddComponent<CFX_Demo_Translate>();
+        // The mover sits below the root, so it keeps the turn that sends a column's comet down it.
+        CFX_Demo_Translate flight = Add<CFX_Demo_Translate>("flight", comet.transform);
         flight.speed = 300f;
         flight.rotation = Vector3.zero;
         flight.axis = Vector3.right;

@@ -126,7 +126,7 @@ public class LevelJobsTests
             Assert.Equal("2:10", Counter);
             Play.Do("wait 0.03");
         }
-        Assert.Equal(new[] { "2", "1", "Go!" }, seen);
+        Assert.Equal(new[] { "3", "2", "1", "Go!" }, seen);
         Assert.Equal("2:10", Counter);
         Play.Do("wait 10.5");
         Assert.Equal("2:00", Counter);
@@ -225,9 +225,9 @@ public class LevelJobsTests
         string panel = Game.Look();
         Assert.Contains("stars: ***", panel);
         Assert.Contains("coins: +30", panel);
-        Assert.Contains("score: 0:0", panel);
+        Assert.Matches(@"score: 0:\d\d\n", panel);
         float best = LevelLibrary.instance.sudokuLevels[4].score;
-        Assert.InRange(best, 5f, 10f);
+        Assert.InRange(best, 5f, 15f);
         Play.Restart();
         SudokuLevel level = LevelLibrary.instance.sudokuLevels[4];
         Assert.Equal((130, 3, best), (ResourcesManager.instance.Coins, level.stars, level.score));

@@ -195,7 +195,7 @@ public class MenuJobsTests
         Play.Do("click Classic", "click Resources");
         foreach (string line in new[] { "extra-moves : 6", "extra-time : 45", "clues : 3", "super-clues : 1", "correctors : 1", "stars : 4", "adventure-energy : 5", "classic-energy : 5" })
             Assert.Contains(line, Game.Look());
-        Play.Do("click Shop", "click Boosters", "click Clue1", "click OK", "click Energy", "click AdventureEnergy3", "click OK");
+        Play.Do("click CloseResources", "click Shop", "click Boosters", "click Clue1", "click OK", "click Energy", "click AdventureEnergy3", "click OK", "click CloseShop", "click Resources");
         Assert.Contains("clues : 4", Game.Look());
         Assert.Contains("adventure-energy : 8", Game.Look());
     }
@@ -351,7 +351,7 @@ public class MenuJobsTests
         Play.Do("click AdventureEnergy3", "click OK");
         Assert.Equal("ClassicMenu", Game.Scene);
         Assert.True(Shows("NeedEnergyPanel"));
-        Play.Do("click CloseEnergy", "click VideoClassicEnergy", "click OK");
+        Play.Do("click CloseShop", "click CloseEnergy", "click CloseDifficulty", "click Shop", "click Energy", "click VideoClassicEnergy", "click OK");
         Assert.Equal("ClassicMenu", Game.Scene);
         Assert.Equal(ClassicPerVideo, Stock.EnergyClassic);
     }

@@ -1,5 +1,5 @@
-// Stand-in for the game engine's built-in components: Animator (parameters only, no clips, so every
-// state counts as reached), Animation, ParticleSystem (alive for a set duration after it plays),
+// Stand-in for the game engine's built-in components: Animator (parameters, and one clip of a set
+// length for every state, so a state counts as reached once that clip has played), Animation, ParticleSystem (alive for a set duration after it plays),
 // AudioSource, AudioClip, Sprite, renderers with a sorting layer, Camera (screen and world
 // coordinates are the same) and a circular 2D trigger collider. Not the engine: nothing is drawn
 // or heard.
@@ -10,24 +10,31 @@ namespace UnityEngine
 {
     public struct AnimatorStateInfo
     {
-        /// <summary>There are no clips, so whatever state is asked for counts as reached.</summary>
-        public bool IsName(string name) { return true; }
+        readonly bool clipEnded;
+        internal AnimatorStateInfo(bool clipEnded) { this.clipEnded = clipEnded; }
+
+        /// <summary>There are no real states: whatever state is asked for counts as reached once the clip has played.</summary>
+        public bool IsName(string name) { return clipEnded; }
     }
 
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly HashSet<string> triggers = new HashSet<string>();
+        /// <summary>How long a clip plays after the animator is enabled or given a trigger or bool.</summary>
+        public float clipLength = 0.25f;
+        float clipStartedAt;
 
-        public void SetTrigger(string name) { triggers.Add(name); }
+        internal override void EngineEnable() { clipStartedAt = Time.time; }
+        public void SetTrigger(string name) { triggers.Add(name); clipStartedAt = Time.time; }
         public void ResetTrigger(string name) { triggers.Remove(name); }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetBool(string name, bool value) { parameters[name] = value; clipStartedAt = Time.time; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(Time.time - clipStartedAt >= clipLength - 1e-4f); }
     }
 
     public class Animation : Behaviour

@@ -89,7 +89,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToList())
                 if (!go.destroyed && go.transform.parent == null && !go.keptOnLoad) DestroyNow(go);
             objects.RemoveAll(o => o.destroyed);
-            ActiveScene = new Scene(scenes[index].name, index);
+            ActiveScene = new Scene(scenes[index].name, index, ActiveScene.handle + 1);
             Build(scenes[index].build);
         }
 

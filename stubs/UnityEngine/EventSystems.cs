@@ -3,7 +3,7 @@
 // click or a drag reaches only an active object whose Image (if it has one) is a raycast target; a
 // click goes to the nearest click handler (a Button among them) on the object or above it; a drag
 // starts there, drops on the nearest drop handler of the target, then ends on the dragged object;
-// enter and exit follow the pointer. Not the engine: there is no raycasting over screen positions.
+// each takes a tap's moment of game time; enter and exit follow the pointer. Not the engine: there is no raycasting over screen positions.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
@@ -34,6 +34,9 @@ namespace UnityEngine.EventSystems
     {
         static readonly List<GameObject> hovered = new List<GameObject>();
 
+        /// <summary>The game time a click or a drop takes, as a finger's tap would.</summary>
+        public const float TapSeconds = 0.3f;
+
         static T Handler<T>(GameObject go) where T : class
         {
             for (Transform t = go.transform; t != null; t = t.parent)
@@ -42,6 +45,13 @@ namespace UnityEngine.EventSystems
                 if (h != null) return h;
             }
             return null;
+        }
+
+        /// <summary>A tap's moment of game time; a scene load ends it, so that the new scene is met at its start.</summary>
+        static void Tap()
+        {
+            int scene = Engine.ActiveScene.handle;
+            for (float t = 0; t < TapSeconds - 1e-4f && Engine.ActiveScene.handle == scene; t += Engine.FrameLength) Engine.Frame();
         }
 
         /// <summary>Moves the pointer over an object: exit for what it leaves, enter for what it reaches.</summary>
@@ -60,7 +70,7 @@ namespace UnityEngine.EventSystems
         }
 
         /// <summary>A left click: the button goes down for one frame, then the click reaches its handler
-        /// and one more frame runs. Returns false when nothing there takes the click.</summary>
+        /// and a tap's moment passes. Returns false when nothing there takes the click.</summary>
         public static bool Click(GameObject go)
         {
             if (!go || !go.activeInHierarchy) return false;
@@ -75,7 +85,7 @@ namespace UnityEngine.EventSystems
             bool taken = button == null || (button.interactable && button.isActiveAndEnabled);
             PointerEventData data = new PointerEventData { pointerEnter = go, position = go.transform.position };
             Engine.Guard(() => handler.OnPointerClick(data));
-            Engine.Frame();
+            Tap();
             return taken;
         }
 
@@ -107,7 +117,7 @@ namespace UnityEngine.EventSystems
             }
             IEndDragHandler end = Handler<IEndDragHandler>(dragged);
             if (end != null) Engine.Guard(() => end.OnEndDrag(data));
-            Engine.Frame();
+            Tap();
             return true;
         }
     }

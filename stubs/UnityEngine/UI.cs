@@ -88,7 +88,9 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; private set; }
         public int buildIndex { get; private set; }
-        public Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        /// <summary>Tells one load from another, even of the same scene.</summary>
+        public int handle { get; private set; }
+        public Scene(string name, int buildIndex, int handle) { this.name = name; this.buildIndex = buildIndex; this.handle = handle; }
     }
 
     /// <summary>Loads take effect at the end of the frame, through the builders the start registered.</summary>
