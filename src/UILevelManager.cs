@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The level screen: its panels, the koala, the pointing hands, the countdown, the counter the
-/// player plays against and the booster stocks.
+/// player plays against, the booster stocks and the shop with its results.
 /// </summary>
 public class UILevelManager : MonoBehaviour
 {
@@ -22,6 +22,10 @@ public class UILevelManager : MonoBehaviour
     public Animation hurryUp;
     public MarkPanel markPanel;
     public GameObject countDown;
+    public GameObject shopPanel;
+    public ShopManager shopManager;
+    public GameObject purchaseResultPanel;
+    public PurchaseResultManager purchaseManager;
 
     public Button clueButton;
     public Button superClueButton;
@@ -71,6 +75,13 @@ public class UILevelManager : MonoBehaviour
         CheckInternet.OnNoConnection += ShowNoConnection;
         CheckInternet.OnWithConnection += HideNoConnection;
         TutorialPanelController.OnContinueToNextStepTutorial += PlayContinueSound;
+        ShopManager.OnVirtualPurchaseFailed += ShowCoinsFailedResult;
+        ShopManager.OnVirtualPurchaseSuccessed += ShowSuccessResult;
+        ShopManager.OnVideoFailed += ShowVideoFailedResult;
+        ShopManager.OnHideShop += HideShop;
+        PurchaseResultManager.OnPurchaseSuccessClose += PurchaseSuccessClose;
+        PurchaseResultManager.OnPurchaseWithCoinsFailedClose += PurchaseWithCoinsFailedClose;
+        PurchaseResultManager.OnPurchaseVideoFailedClose += HidePurchaseResult;
 
         UpdateClueText(0);
         UpdateSuperClueText(0);
@@ -92,6 +103,13 @@ public class UILevelManager : MonoBehaviour
         CheckInternet.OnNoConnection -= ShowNoConnection;
         CheckInternet.OnWithConnection -= HideNoConnection;
         TutorialPanelController.OnContinueToNextStepTutorial -= PlayContinueSound;
+        ShopManager.OnVirtualPurchaseFailed -= ShowCoinsFailedResult;
+        ShopManager.OnVirtualPurchaseSuccessed -= ShowSuccessResult;
+        ShopManager.OnVideoFailed -= ShowVideoFailedResult;
+        ShopManager.OnHideShop -= HideShop;
+        PurchaseResultManager.OnPurchaseSuccessClose -= PurchaseSuccessClose;
+        PurchaseResultManager.OnPurchaseWithCoinsFailedClose -= PurchaseWithCoinsFailedClose;
+        PurchaseResultManager.OnPurchaseVideoFailedClose -= HidePurchaseResult;
     }
 
     private void Update()
@@ -251,6 +269,66 @@ public class UILevelManager : MonoBehaviour
     {
         LevelManager.instance.CheckBuyMoreMovements();
         HidePanel(UILevelPanelType.MovementOver);
+    }
+
+    /// <summary>
+    /// Opens the level's shop on one category: energy from the need-energy panel, time or moves
+    /// from the panels that end a round.
+    /// </summary>
+    public void ShowShop(ElementShop element)
+    {
+        shopManager.actualElementShop = element;
+        shopPanel.SetActive(true);
+    }
+
+    public void HideShop()
+    {
+        shopPanel.SetActive(false);
+    }
+
+    private void ShowSuccessResult()
+    {
+        ShowPurchaseResult(PurchaseResult.Succes);
+    }
+
+    private void ShowCoinsFailedResult()
+    {
+        ShowPurchaseResult(PurchaseResult.CoinsFailed);
+    }
+
+    private void ShowVideoFailedResult()
+    {
+        ShowPurchaseResult(PurchaseResult.VideoFailed);
+    }
+
+    private void ShowPurchaseResult(PurchaseResult result)
+    {
+        purchaseManager.result = result;
+        purchaseResultPanel.SetActive(false);
+        purchaseResultPanel.SetActive(true);
+    }
+
+    private void HidePurchaseResult()
+    {
+        purchaseResultPanel.SetActive(false);
+    }
+
+    /// <summary>
+    /// The energy is in: the need-energy panel closes, so that Next or Retry can be pressed again.
+    /// </summary>
+    private void PurchaseSuccessClose()
+    {
+        HidePurchaseResult();
+        if (panels[(int)UILevelPanelType.NeedEnergy].activeSelf)
+        {
+            HidePanel(UILevelPanelType.NeedEnergy);
+        }
+    }
+
+    private void PurchaseWithCoinsFailedClose()
+    {
+        HidePurchaseResult();
+        shopManager.ShowShopCoinElements();
     }
 
     /// <summary>

@@ -106,9 +106,9 @@ public static class Scenes
         shop.shop = Obj("Items", p);
         Transform items = shop.shop.transform;
 
-        Button Item(string tag, string name, UnityEngine.Events.UnityAction buy, string label)
+        Button Item(string tag, string name, UnityEngine.Events.UnityAction buy, string label, Transform parent = null)
         {
-            Button b = Button(name, items, buy, label);
+            Button b = Button(name, parent ?? items, buy, label);
             b.gameObject.AddComponent<LayoutElement>();
             b.tag = tag;
             return b;
@@ -124,10 +124,15 @@ public static class Scenes
         CoinPack("CoinPack1", "coins_200", shop.PurchaseCoinsPack1, LocalizationText.GetText("shopCoinPack1"));
         CoinPack("CoinPack2", "coins_500", shop.PurchaseCoinsPack2, LocalizationText.GetText("shopCoinPack2"));
         Item("Coins", "VideoCoins", shop.WatchVideoToObtainCoins, LocalizationText.GetText("shopVideoCoins"));
-        Item("Energy", "AdventureEnergy3", shop.PurchaseEnergyAdventurePack1, LocalizationText.GetText("shopAdventureEnergy3"));
-        Item("Energy", "AdventureEnergy5", shop.PurchaseEnergyAdventurePack2, LocalizationText.GetText("shopAdventureEnergy5"));
-        Item("Energy", "VideoAdventureEnergy", shop.WatchVideoToObtainAdventureEnergy, LocalizationText.GetText("shopVideoAdventureEnergy"));
-        Button classicVideo = Item("Energy", "VideoClassicEnergy", shop.WatchVideoToObtainClassicEnergy, LocalizationText.GetText("shopVideoClassicEnergy"));
+        // In a level, only the energy of the level's mode is sold.
+        Transform adventureEnergy = Obj("adventure-energy", items).transform;
+        adventureEnergy.gameObject.AddComponent<HideEnergyButton>().showedInAdventure = true;
+        Transform classicEnergy = Obj("classic-energy", items).transform;
+        classicEnergy.gameObject.AddComponent<HideEnergyButton>();
+        Item("Energy", "AdventureEnergy3", shop.PurchaseEnergyAdventurePack1, LocalizationText.GetText("shopAdventureEnergy3"), adventureEnergy);
+        Item("Energy", "AdventureEnergy5", shop.PurchaseEnergyAdventurePack2, LocalizationText.GetText("shopAdventureEnergy5"), adventureEnergy);
+        Item("Energy", "VideoAdventureEnergy", shop.WatchVideoToObtainAdventureEnergy, LocalizationText.GetText("shopVideoAdventureEnergy"), adventureEnergy);
+        Button classicVideo = Item("Energy", "VideoClassicEnergy", shop.WatchVideoToObtainClassicEnergy, LocalizationText.GetText("shopVideoClassicEnergy"), classicEnergy);
         shop.quantClassicVideoEnergy = Label("classic-energy-per-video", classicVideo.transform);
         Item("Time", "Time15", shop.PurchaseTimePack1, LocalizationText.GetText("shopTime15"));
         Item("Time", "Time30", shop.PurchaseTimePack2, LocalizationText.GetText("shopTime30"));
@@ -157,6 +162,15 @@ public static class Scenes
         else if (texts is LocalizationUpdateAdventureMenu adventure)
         {
             adventure.shopTitle = title;
+        }
+        else if (texts is LocalizationUpdateSudokuLevel level)
+        {
+            level.shopTitle = title;
+            level.coinsShopSelection = coins;
+            level.energyShopSelection = energy;
+            level.timeShopSelection = time;
+            level.moveShopSelection = moves;
+            level.boosterShopSelection = boosters;
         }
         return shop;
     }
@@ -604,12 +618,14 @@ public static class Scenes
         texts.timeOverTitle = Label("title", p);
         texts.timeOverBody = Label("body", p);
         texts.timeContinueButton = Button("Continue", p, ui.ContinueAfterTimeOver).GetComponentInChildren<Text>(true);
+        texts.timePurchaseButton = Button("Buy", p, () => ui.ShowShop(ElementShop.Time)).GetComponentInChildren<Text>(true);
         texts.failedMapButton = Button("Map", p, level.ExitLevel).GetComponentInChildren<Text>(true);
 
         p = Of(UILevelPanelType.MovementOver);
         texts.moveOverTitle = Label("title", p);
         texts.moveOverBody = Label("body", p);
         texts.moveContinueButton = Button("Continue", p, ui.ContinueAfterMovementOver).GetComponentInChildren<Text>(true);
+        texts.movePurchaseButton = Button("Buy", p, () => ui.ShowShop(ElementShop.Move)).GetComponentInChildren<Text>(true);
         Button("Map", p, level.ExitLevel);
 
         p = Of(UILevelPanelType.PurchaseBooster);
@@ -626,8 +642,14 @@ public static class Scenes
         texts.needEnergyTop = Label("title", p);
         texts.needEnergyText1 = Label("text1", p);
         texts.needEnergyText2 = Label("text2", p);
-        Label("adventure-energy", p, "adventure energy").gameObject.AddComponent<HideEnergyButton>().showedInAdventure = true;
-        Label("classic-energy", p, "classic energy").gameObject.AddComponent<HideEnergyButton>();
+        // One video a mode: the adventure energy in Time and Movement levels, the classic one in classic.
+        Button adventureVideo = Button("Ask", p, () => ui.shopManager.WatchVideoToObtainAdventureEnergy());
+        adventureVideo.gameObject.AddComponent<HideEnergyButton>().showedInAdventure = true;
+        texts.needEnergyAskButton = adventureVideo.GetComponentInChildren<Text>(true);
+        Button classicVideo = Button("Ask", p, () => ui.shopManager.WatchVideoToObtainClassicEnergy(), LocalizationText.GetText("askNotEnoughEnergy"));
+        classicVideo.gameObject.AddComponent<HideEnergyButton>();
+        foreach (Button ask in new[] { adventureVideo, classicVideo }) ask.gameObject.AddComponent<DeactivateButtonIfNoVideos>();
+        texts.needEnergyBuyButton = Button("Buy", p, () => ui.ShowShop(ElementShop.Energy)).GetComponentInChildren<Text>(true);
         Button("Back", p, Hide(UILevelPanelType.NeedEnergy));
         Button("Map", p, level.ExitLevel);
 
@@ -639,5 +661,13 @@ public static class Scenes
 
         Label("text", Of(UILevelPanelType.Loading), LocalizationText.GetText("loading"));
         Label("text", Of(UILevelPanelType.NoConnection), LocalizationText.GetText("noConnection"));
+
+        // The shop and its result are drawn over the level's panels, under the loading and no-connection ones.
+        ui.shopPanel = Panel("ShopPanel", c);
+        ui.shopManager = Shop(ui.shopPanel, texts);
+        ui.purchaseResultPanel = Panel("PurchaseResultPanel", c);
+        ui.purchaseManager = PurchaseResultPanel(ui.purchaseResultPanel);
+        Of(UILevelPanelType.Loading).SetAsLastSibling();
+        Of(UILevelPanelType.NoConnection).SetAsLastSibling();
     }
 }

@@ -287,8 +287,6 @@ public class LevelJobsTests
         r.EnergyAdventure = 0;
         Play.Do("click Next");
         Assert.True(Shows("NeedEnergy"));
-        Assert.Contains("adventure energy", Game.Look());
-        Assert.DoesNotContain("classic energy", Game.Look());
         Assert.Equal(5, GameManager.instance.actualLevel);
         r.EnergyAdventure = 1;
         int shown = ads.adsShown;
@@ -304,6 +302,25 @@ public class LevelJobsTests
         Assert.Equal("ClassicMenu", Game.Scene);
         Assert.True(On("Continue"));
         Assert.Equal(41 + 1, LevelLibrary.instance.classicSudoku.cellDataList.Count(c => c.drawMode != "Blank"));
+    }
+
+    [Fact]
+    public void TheLevelsNeedEnergyPanelGetsTheModesEnergyInTheLevelThenNextGoesOn()
+    {
+        Play.Fresh();
+        ResourcesManager r = ResourcesManager.instance;
+        Adventure(5);
+        Solve(Open);
+        r.EnergyAdventure = 0;
+        Play.Do("click Next", "ads off", "click Buy", "click VideoAdventureEnergy");
+        Assert.Contains("result: The video could not be shown", Game.Look());
+        Assert.Null(Game.Find("VideoClassicEnergy"));
+        Play.Do("click OK", "click CloseShop", "ads on", "click Ask");
+        Assert.Equal(1, r.EnergyAdventure);
+        Play.Do("click OK");
+        Assert.False(Shows("NeedEnergy"));
+        Assert.Contains("scene: Level", Play.Do("click Next"));
+        Assert.Equal((5, 0), (GameManager.instance.actualLevel, r.EnergyAdventure));
     }
 
     [Fact]
@@ -337,9 +354,10 @@ public class LevelJobsTests
         ResourcesManager.instance.EnergyClassic = 0;
         Play.Do("click Retry");
         Assert.True(Shows("NeedEnergy"));
-        Assert.Contains("classic energy", Game.Look());
-        Assert.DoesNotContain("adventure energy", Game.Look());
-        Play.Do("click Back", "wait 1", "click Map");
+        Play.Do("click Buy");
+        Assert.NotNull(Game.Find("VideoClassicEnergy"));
+        Assert.Null(Game.Find("AdventureEnergy3"));
+        Play.Do("click CloseShop", "click Back", "wait 1", "click Map");
         Assert.Equal("ClassicMenu", Game.Scene);
         Assert.False(On("Continue"));
         Play.Restart();

@@ -65,10 +65,6 @@ public class RulesTests
         game.OnSudokuSolved();
         Assert.Contains("score: 6", Game.Look());
         Assert.Equal(2, Lib.sudokuLevels[5].stars);
-        Res.EnergyAdventure = 0;
-        string panel = Play.Do("click Retry", "look");
-        Assert.Contains("adventure-energy", panel);
-        Assert.DoesNotContain("classic-energy", panel);
 
         Play.Do("click Map", "click Menu", "click Classic", "click NewGame", "click Hard", "wait 3");
         foreach ((DifficultyType difficulty, int coins) in new[] { (DifficultyType.Easy, 10), (DifficultyType.Medium, 50), (DifficultyType.Hard, 100) })
@@ -79,10 +75,6 @@ public class RulesTests
             Assert.Equal(before + coins, Res.Coins);
         }
         Assert.Null(Lib.classicSudoku);
-        Res.EnergyClassic = 0;
-        panel = Play.Do("click Retry", "look");
-        Assert.Contains("classic-energy", panel);
-        Assert.DoesNotContain("adventure-energy", panel);
     }
 
     [Fact]

@@ -246,6 +246,13 @@ namespace UnityEngine
             Engine.ActiveChanged(go, wasActive);
         }
 
+        public void SetAsLastSibling()
+        {
+            if (parentTransform == null) return;
+            parentTransform.children.Remove(this);
+            parentTransform.children.Add(this);
+        }
+
         internal void SetParentRaw(Transform newParent)
         {
             if (parentTransform != null) parentTransform.children.Remove(this);
