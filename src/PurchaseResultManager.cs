@@ -31,6 +31,16 @@ public class PurchaseResultManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Shows how a purchase or a video went; an open panel is shown again with the new result.
+    /// </summary>
+    public void Show(PurchaseResult purchaseResult)
+    {
+        result = purchaseResult;
+        gameObject.SetActive(false);
+        gameObject.SetActive(true);
+    }
+
     public void Close()
     {
         switch (result)

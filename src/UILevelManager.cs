@@ -24,7 +24,6 @@ public class UILevelManager : MonoBehaviour
     public GameObject countDown;
     public GameObject shopPanel;
     public ShopManager shopManager;
-    public GameObject purchaseResultPanel;
     public PurchaseResultManager purchaseManager;
 
     public Button clueButton;
@@ -288,29 +287,22 @@ public class UILevelManager : MonoBehaviour
 
     private void ShowSuccessResult()
     {
-        ShowPurchaseResult(PurchaseResult.Succes);
+        purchaseManager.Show(PurchaseResult.Succes);
     }
 
     private void ShowCoinsFailedResult()
     {
-        ShowPurchaseResult(PurchaseResult.CoinsFailed);
+        purchaseManager.Show(PurchaseResult.CoinsFailed);
     }
 
     private void ShowVideoFailedResult()
     {
-        ShowPurchaseResult(PurchaseResult.VideoFailed);
-    }
-
-    private void ShowPurchaseResult(PurchaseResult result)
-    {
-        purchaseManager.result = result;
-        purchaseResultPanel.SetActive(false);
-        purchaseResultPanel.SetActive(true);
+        purchaseManager.Show(PurchaseResult.VideoFailed);
     }
 
     private void HidePurchaseResult()
     {
-        purchaseResultPanel.SetActive(false);
+        purchaseManager.gameObject.SetActive(false);
     }
 
     /// <summary>

@@ -25,7 +25,6 @@ public class WorldMapManager : MonoBehaviour
     public RouletteDailyPrizeController rouletteController;
     public GameObject shopPanel;
     public ShopManager shopManager;
-    public GameObject purchaseResultPanel;
     public PurchaseResultManager purchaseManager;
 
     private void Awake()
@@ -163,29 +162,22 @@ public class WorldMapManager : MonoBehaviour
 
     private void ShowSuccessResult()
     {
-        ShowPurchaseResult(PurchaseResult.Succes);
+        purchaseManager.Show(PurchaseResult.Succes);
     }
 
     private void ShowCoinsFailedResult()
     {
-        ShowPurchaseResult(PurchaseResult.CoinsFailed);
+        purchaseManager.Show(PurchaseResult.CoinsFailed);
     }
 
     private void ShowVideoFailedResult()
     {
-        ShowPurchaseResult(PurchaseResult.VideoFailed);
-    }
-
-    private void ShowPurchaseResult(PurchaseResult result)
-    {
-        purchaseManager.result = result;
-        purchaseResultPanel.SetActive(false);
-        purchaseResultPanel.SetActive(true);
+        purchaseManager.Show(PurchaseResult.VideoFailed);
     }
 
     private void HidePurchaseResult()
     {
-        purchaseResultPanel.SetActive(false);
+        purchaseManager.gameObject.SetActive(false);
     }
 
     private void PurchaseSuccessClose()

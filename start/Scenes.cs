@@ -241,8 +241,7 @@ public static class Scenes
         GameObject unlock = map.unlockWorldPanel;
         texts.unlockButton = Button("Unlock", u, () => unlock.SetActive(false)).GetComponentInChildren<Text>(true);
 
-        map.purchaseResultPanel = Panel("PurchaseResultPanel", c);
-        map.purchaseManager = PurchaseResultPanel(map.purchaseResultPanel);
+        map.purchaseManager = PurchaseResultPanel(Panel("PurchaseResultPanel", c));
         map.loadingPanel = MessagePanel("LoadingPanel", c, "loading");
         map.noConnectionPanel = MessagePanel("NoConnectionPanel", c, "noConnection");
     }
@@ -665,8 +664,7 @@ public static class Scenes
         // The shop and its result are drawn over the level's panels, under the loading and no-connection ones.
         ui.shopPanel = Panel("ShopPanel", c);
         ui.shopManager = Shop(ui.shopPanel, texts);
-        ui.purchaseResultPanel = Panel("PurchaseResultPanel", c);
-        ui.purchaseManager = PurchaseResultPanel(ui.purchaseResultPanel);
+        ui.purchaseManager = PurchaseResultPanel(Panel("PurchaseResultPanel", c));
         Of(UILevelPanelType.Loading).SetAsLastSibling();
         Of(UILevelPanelType.NoConnection).SetAsLastSibling();
     }
