@@ -139,12 +139,10 @@ public class GameManager : MonoBehaviour
         identityManager.OnSwitchComplete -= OnSwitchCompleted;
         identityManager.OnSwitchFail -= OnSwitchFailed;
 
-        // The cast happens before the null check; rebuilding and saving happen only when data came
-        // back.
-        PlayerDataLogic.instance.playerData = (PlayerDataLogic.PlayerData)playerData;
-
+        // Only data that came back replaces the player's data; otherwise the current game stays.
         if(playerData != null)
         {
+            PlayerDataLogic.instance.playerData = (PlayerDataLogic.PlayerData)playerData;
             PlayerDataLogic.instance.BuildGameDataFromPlayerData();
             PlayerDataLogic.instance.SaveData();
         }

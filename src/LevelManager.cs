@@ -180,7 +180,7 @@ public class LevelManager : MonoBehaviour
 
         // Records the starting Classic board at once so quitting before any move still leaves a
         // resumable game.
-        if (GameManager.instance.gameMode == GameMode.Classic)
+        if (GameManager.instance != null && GameManager.instance.gameMode == GameMode.Classic)
         {
             SetClassicData();
         }

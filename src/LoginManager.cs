@@ -17,6 +17,8 @@ public class LoginManager : MonoBehaviour
     public float waitVideoTime;
     public float fadeIn;
     public float fadeOut;
+    private const int maxLoadRetries = 3;
+    private int loadRetries;
 
     public void Start()
     {
@@ -104,14 +106,17 @@ public class LoginManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Handlers stay attached and the load is simply retried, so a load that keeps failing retries
-    /// without limit and the scene never changes.
+    /// Handlers stay attached and the load is retried up to maxLoadRetries times; a load that keeps
+    /// failing then goes on as an empty load, so the scene still changes.
     /// </summary>
     private void OnGameLoadFailed(string failMessage)
     {
         Debug.Log("Load game fail: " + failMessage);
 
-        Singleton<IdentityManager>.Instance.Load(typeof(PlayerDataLogic.PlayerData));
+        if (loadRetries++ < maxLoadRetries)
+            Singleton<IdentityManager>.Instance.Load(typeof(PlayerDataLogic.PlayerData));
+        else
+            OnEmptyGameLoaded();
     }
 
     /// <summary>

@@ -39,7 +39,7 @@ public class MarkButton : MonoBehaviour
             
             if (!itIsOn)
             {
-                image.color = new Color(image.color.r, image.color.g, image.color.b, 1.0f);
+                image.color = new Color(image.color.r, image.color.g, image.color.b, 0.5f);
             }
             else
             {

@@ -163,9 +163,9 @@ public class Piece : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHan
 
         initialPosition = transform.position;
 
-        // This reads alien before the null check below, so a missing alien fails here rather than
-        // at that check.
-        initialPositionAlien = alien.gameObject.transform.position;
+        // A missing alien is fetched again here; without one the check below ends the drag.
+        if (alien != null || FetchAlien())
+            initialPositionAlien = alien.gameObject.transform.position;
 			
 			
 

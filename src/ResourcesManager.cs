@@ -74,9 +74,8 @@ public class ResourcesManager : MonoBehaviour {
 			}
 			energyAdventure = valueTemp;
 			if (OnEnergyAdventureChange != null) {
-				// Listeners receive the requested value, not the stored one, so they can see 8
-				// while 5 was kept.
-				OnEnergyAdventureChange (value);
+				// Listeners receive the stored value, so they see 5 when 8 was asked for.
+				OnEnergyAdventureChange (valueTemp);
 			}
 		}
 	}
@@ -126,7 +125,7 @@ public class ResourcesManager : MonoBehaviour {
 			}
 			energyClassic = valueTemp;
 			if (OnEnergyClassicChange != null) {
-				OnEnergyClassicChange (value);
+				OnEnergyClassicChange (valueTemp);
 			}
 		}
 	}

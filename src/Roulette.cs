@@ -78,8 +78,8 @@ public class Roulette : MonoBehaviour
 			if (holding != value) {
 				if (value) {
 					// Carries the current analogic progress over into drag progress so grabbing
-					// mid-turn does not jump.
-					digitalCounter = timeCounter;
+					// mid-turn does not jump; the seconds become a fraction of the duration.
+					digitalCounter = timeCounter / duration;
 					goToAnalogic = 0;
 				}
 			}
@@ -94,12 +94,12 @@ public class Roulette : MonoBehaviour
 
 	public void	MoveRoulette (){
 		if (!Holding) {
-			// On release, leftover drag progress decides the snap direction: below 0.5 goes back
-			// one slot, otherwise forward one.
+			// On release, leftover drag progress decides the snap direction: below half the
+			// duration goes back one slot, otherwise forward one.
 			if (digitalCounter != 0) {
-				timeCounter = digitalCounter;
+				timeCounter = digitalCounter * duration;
 				digitalCounter = 0;
-				if (timeCounter < 0.5) {
+				if (timeCounter < 0.5 * duration) {
 					goToAnalogic--;
 				} else {
 					goToAnalogic++;
@@ -144,7 +144,7 @@ public class Roulette : MonoBehaviour
 		if (goToAnalogic <= 0) {
 			goToAnalogic = 0;
 		}
-		if (timeCounter == 1) {
+		if (timeCounter == duration) {
 			goToAnalogic++;
 		}
 		goToAnalogic += value;
@@ -180,7 +180,7 @@ public class Roulette : MonoBehaviour
 				if (roulettePieces [i].numPosition > 0) {
 					roulettePieces [i].numPosition--;
 				} else {
-					roulettePieces [i].numPosition = roulettePieces.Count - 1;
+					roulettePieces [i].numPosition = bezierPoints.Length - 1;
 				}
 			}
 			digitalCounter++;
@@ -236,7 +236,7 @@ public class Roulette : MonoBehaviour
 					if (roulettePieces [i].numPosition > 0) {
 						roulettePieces [i].numPosition--;
 					} else {
-						roulettePieces [i].numPosition = roulettePieces.Count - 1;
+						roulettePieces [i].numPosition = bezierPoints.Length - 1;
 					}
 				}
 				tmpState = 1;

@@ -890,6 +890,6 @@ public class SudokuBoard : MonoBehaviour
         // A disabled Animator no longer updates, so these bools take effect only when it is
         // enabled again.
         animator.enabled = false;
-        gridCells[4, 4].gameObject.GetComponent<Image>().fillCenter = true;
+        gridCells[x, y].gameObject.GetComponent<Image>().fillCenter = true;
     }
 }

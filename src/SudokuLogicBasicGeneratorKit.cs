@@ -319,16 +319,19 @@ public class SudokuLogicBasicGeneratorKit : ISudokuLogic
 
 
 		// A cell already marked can be drawn again, so a pass may lower the tally without adding a
-		// clue. Boxes are filled first, then rows, then columns.
+		// clue. Boxes are filled first, then rows, then columns; a box or row leaves its list once
+		// it has a clue.
 		while (sumCellsSolved > 9) {
 			if (gridGroup.Count > 0) {
 				List <CellSudoku> cells = gridGroup [(Random.Range (0, gridGroup.Count))];
 				cells [Random.Range (0, cells.Count)].solved = true;
+				gridGroup.Remove (cells);
 				isFilled = true;
 				sumCellsSolved--;
 			} else if (horizontalGroup.Count > 0) {
 				List <CellSudoku> cells = horizontalGroup [(Random.Range (0, horizontalGroup.Count))];
 				cells [Random.Range (0, cells.Count)].solved = true;
+				horizontalGroup.Remove (cells);
 				isFilled = true;
 				sumCellsSolved--;
 			} else {

@@ -7,7 +7,7 @@ public class SudokuLogicBasicLibrary : ISudokuLogic
 
 	public Sudoku GenerateRandomSudoku (int sizeX, int sizeY)
 	{
-		// hasSolution is never set to false, so this loop does not end.
+		// The loop ends once no open cell has more than two candidates left.
 		Sudoku gameData = new Sudoku(sizeX, sizeY);
 		bool hasSolution = true;
 		while (hasSolution) {
@@ -21,10 +21,27 @@ public class SudokuLogicBasicLibrary : ISudokuLogic
 				}
 			}
 
-			// If no cell qualifies the list is empty and the index read below throws.
+			if (moreOneOption.Count == 0) {
+				hasSolution = false;
+				continue;
+			}
 			int index = Random.Range (0, moreOneOption.Count);
 			int candidate = moreOneOption [index].candidates [Random.Range (0, moreOneOption [index].candidates.Count)];
 
+			// The cell takes the candidate, which the cells of its row, column and box then lose.
+			moreOneOption [index].valueSol = candidate;
+			moreOneOption [index].solved = true;
+			for (int i = 0; i < gameData.sizeGrid; i++) {
+				for (int j = 0; j < gameData.sizeGrid; j++) {
+					if (gameData.cells [i, j] == moreOneOption [index]) {
+						for (int k = 0; k < gameData.sizeGrid; k++) {
+							gameData.cells [i, k].candidates.Remove (candidate);
+							gameData.cells [k, j].candidates.Remove (candidate);
+							gameData.cells [i / sizeY * sizeY + k / sizeX, j / sizeX * sizeX + k % sizeX].candidates.Remove (candidate);
+						}
+					}
+				}
+			}
 		}
 		return gameData;
 	}

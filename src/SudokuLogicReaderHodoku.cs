@@ -35,10 +35,10 @@ public class SudokuLogicReaderHodoku : ISudokuLogic
 		// random line instead.
 		int numberLevel = LevelManager.instance.sudoku.numSudoku - 1;
 		if (LevelManager.instance.sudoku.gameplayType == GameplayType.Classic) {
-			string data = easyTXTSol.text;
+			// Trailing line breaks are trimmed first, so Split counts no empty last line that the
+			// parse below would fail on.
+			string data = easyTXTSol.text.TrimEnd();
 			string[] rows = System.Text.RegularExpressions.Regex.Split(data, "\n|\r\n");
-			// Split also counts a trailing empty line, and picking that line would make the parse
-			// below fail.
 			numberLevel = Random.Range (0, rows.Length);
 		}
 		// The solution is parsed before the clue line, and both read the same line number so the

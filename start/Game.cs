@@ -204,7 +204,8 @@ public static class Game
         if (markPanel != null && markPanel.gameObject.activeInHierarchy)
         {
             CellGrid open = markPanel.GetComponentInChildren<MarkButton>().assignedCell;
-            screen.AppendLine("  marks open on cell-" + (open.rowSuperGridIndex + 1) + "-" + (open.colSuperGridIndex + 1) + ": click mark-1 .. mark-9 to set or clear one");
+            string lit = string.Join(" ", markPanel.GetComponentsInChildren<MarkButton>().Where(b => b.GetComponent<Image>().color.a == 1).Select(b => b.name));
+            screen.AppendLine("  marks open on cell-" + (open.rowSuperGridIndex + 1) + "-" + (open.colSuperGridIndex + 1) + ": click mark-1 .. mark-9 to set or clear one; lit: " + lit);
         }
         Roulette roulette = PiecesManager.instance.roulette;
         List<string> ring = roulette.roulettePieces.OrderBy(p => Utils.mod(p.numPosition - 1, 9)).Select(p =>

@@ -4,7 +4,7 @@ using Xunit;
 
 public class GeneratorTests
 {
-    static string[] Lines(string file) => ((UnityEngine.TextAsset)UnityEngine.Resources.Load("SudokuLevels/" + file)).text.Split('\n').Select(l => l.Trim()).ToArray();
+    static string[] Lines(string file) => ((UnityEngine.TextAsset)UnityEngine.Resources.Load("SudokuLevels/" + file)).text.TrimEnd().Split('\n').Select(l => l.Trim()).ToArray();
 
     static string Turn(string s) => new string(Enumerable.Range(0, 81).Select(n => s[(8 - n % 9) * 9 + n / 9]).ToArray());
 

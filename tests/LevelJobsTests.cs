@@ -204,9 +204,10 @@ public class LevelJobsTests
         Play.Do("drag " + Name(b) + " out");
         Assert.Equal(" . ", Game.Cell(b));
 
-        Play.Do("click " + Name(a), "click mark-2", "click " + Name(a), "click mark-5");
+        Play.Do("click " + Name(a), "click mark-2", "click " + Name(a), "click mark-5", "click " + Name(a));
         Assert.Contains(Name(a) + ": 2 5", Game.Board());
-        Play.Do("click " + Name(a), "click mark-2");
+        Assert.Contains("lit: mark-2 mark-5\n", Game.Board());
+        Play.Do("click mark-2");
         Assert.Contains(Name(a) + ": 5", Game.Board());
 
         Put(b, b.valueSol);

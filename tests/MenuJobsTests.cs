@@ -32,7 +32,7 @@ public class MenuJobsTests
     [Fact]
     public void StartSignsInAsGuestOpensTheMenuWithItsMusicAndAfterASwitchSignsInAsTheAccount()
     {
-        Play.Fresh();
+        string dir = Play.Fresh();
         Assert.Equal("MainMenu", Game.Scene);
         Assert.True(IdentityManager.Instance.IsGuest);
         Assert.Equal("menu-music", MusicManager.instance.audioMusic.clip.name);
@@ -42,10 +42,17 @@ public class MenuJobsTests
         Saved(() => { GameManager.instance.tutorialAdventureCompleted = true; Stock.Coins = 77; });
         Assert.Equal(77, Stock.Coins);
         Play.Do("click Classic", "click Login");
+        Assert.NotNull(PlayerDataLogic.instance.playerData);
         Play.Restart();
         Assert.False(IdentityManager.Instance.IsGuest);
         Assert.Equal("MainMenu", Game.Scene);
         Assert.Equal(77, Stock.Coins);
+
+        // A save that cannot be read is tried again a few times, then the game starts anew.
+        System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "account-save.json"), "{\"data\": {");
+        Play.Restart();
+        Assert.Equal("MainMenu", Game.Scene);
+        Assert.Equal(100, Stock.Coins);
     }
 
     [Fact]

@@ -81,13 +81,19 @@ public class RulesTests
     public void EnergyGainsStopAtTheCapWhilePurchasesGoPastIt()
     {
         Play.Fresh();
+        int told = 0;
+        ResourcesManager.PropertyChangeAction tell = value => told = value;
+        ResourcesManager.OnEnergyAdventureChange += tell;
+        ResourcesManager.OnEnergyClassicChange += tell;
         Res.EnergyAdventure = 8;
-        Assert.Equal(5, Res.EnergyAdventure);
+        Assert.Equal((5, 5), (Res.EnergyAdventure, told));
         Res.EnergyAdventure = 3;
         Res.EnergyAdventure = 8;
         Assert.Equal(5, Res.EnergyAdventure);
         Res.EnergyClassic = 9;
-        Assert.Equal(5, Res.EnergyClassic);
+        Assert.Equal((5, 5), (Res.EnergyClassic, told));
+        ResourcesManager.OnEnergyAdventureChange -= tell;
+        ResourcesManager.OnEnergyClassicChange -= tell;
         Res.EnergyAdventure = 0;
         Play.Do("click Adventure", "click Level-1", "click Buy", "click AdventureEnergy3", "click OK", "click AdventureEnergy5", "click OK");
         Assert.Equal((8, 25), (Res.EnergyAdventure, Res.Coins));
