@@ -163,7 +163,8 @@ public class Piece : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHan
 
         initialPosition = transform.position;
 
-        // A missing alien is fetched again here; without one the check below ends the drag.
+        // A missing alien is fetched again here; without one, the check below returns before the
+        // drag begins.
         if (alien != null || FetchAlien())
             initialPositionAlien = alien.gameObject.transform.position;
 			
