@@ -176,7 +176,7 @@ public class ClassicMenuUIManager : MonoBehaviour
     /// </summary>
     public void ShowPanel(int index)
     {
-        SfxManager.instance.PlaySfx(0, 2);
+        SfxManager.instance.PlaySfx((int)SFXBuckets.Interface, 2);
 
         bool closAllPanels = true;
         switch (index)
@@ -299,7 +299,7 @@ public class ClassicMenuUIManager : MonoBehaviour
     /// </summary>
     IEnumerator WaitForPanelToHideAnimation(int index)
     {
-        SfxManager.instance.PlaySfx(0, 3);
+        SfxManager.instance.PlaySfx((int)SFXBuckets.Interface, 3);
         Animator _animator = panels[index].GetComponent<Animator>();
         _animator.SetBool("Show", false);
 

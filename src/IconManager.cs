@@ -30,9 +30,9 @@ public class IconManager : MonoBehaviour
     {
         // Everything is cleared first so that only the current mode's visuals remain.
         cell.icon.enabled = false;
-        for (int u = 0; u < cell.marks.Count; u++)
+        for (int i = 0; i < cell.marks.Count; i++)
         {
-            cell.marks[u].enabled = false;
+            cell.marks[i].enabled = false;
         }
         switch (cell.DrawMode)
         {

@@ -354,7 +354,7 @@ public class LevelManager : MonoBehaviour
             // consecutive frames until the counter catches up.
             if (counter >= AdventureTime)
             {
-                SfxManager.instance.PlaySfx(2, 6, false, true);
+                SfxManager.instance.PlaySfx((int)SFXBuckets.GamePlay, 6, false, true);
                 Debug.Log("Beeping:" + counter);
                 counter--;
             }
@@ -670,7 +670,7 @@ public class LevelManager : MonoBehaviour
     /// <summary>
     /// The parameter is how many charges to spend.
     /// </summary>
-    public bool CheckCorrectorUse(int i)
+    public bool CheckCorrectorUse(int amount)
     {
         // In a guided walkthrough the booster is free and its use advances the walkthrough step.
         if (sudoku.tutorial)
@@ -684,9 +684,9 @@ public class LevelManager : MonoBehaviour
         if (!SudokuBoard.instance.CheckIfThereAreDrawedWithPenCells())
             return true;
 
-        else if (ResourcesManager.instance.Corrector - i >= 0)
+        else if (ResourcesManager.instance.Corrector - amount >= 0)
         {
-            ResourcesManager.instance.Corrector -= i;
+            ResourcesManager.instance.Corrector -= amount;
             cluesUsed++;
             //DataBase Save Corrector
             PlayerDataLogic.instance.SaveData();
@@ -730,7 +730,7 @@ public class LevelManager : MonoBehaviour
     /// <summary>
     /// Same rules as the corrector check except there is no free use on an empty board.
     /// </summary>
-    public bool CheckClueUse(int i)
+    public bool CheckClueUse(int amount)
     {
         if (sudoku.tutorial)
         {
@@ -738,9 +738,9 @@ public class LevelManager : MonoBehaviour
             return true;
         }
 
-        if (ResourcesManager.instance.Clue - i >= 0)
+        if (ResourcesManager.instance.Clue - amount >= 0)
         {
-            ResourcesManager.instance.Clue -= i;
+            ResourcesManager.instance.Clue -= amount;
             cluesUsed++;
             //DataBase Save Clue
             PlayerDataLogic.instance.SaveData();
@@ -770,7 +770,7 @@ public class LevelManager : MonoBehaviour
         }
     }
 
-    public bool CheckSuperClueUse(int i)
+    public bool CheckSuperClueUse(int amount)
     {
         if (sudoku.tutorial)
         {
@@ -778,9 +778,9 @@ public class LevelManager : MonoBehaviour
             return true;
         }
 
-        if (ResourcesManager.instance.SuperClue - i >= 0)
+        if (ResourcesManager.instance.SuperClue - amount >= 0)
         {
-            ResourcesManager.instance.SuperClue -= i;
+            ResourcesManager.instance.SuperClue -= amount;
             cluesUsed++;
             //DataBase Save Super Clue
             PlayerDataLogic.instance.SaveData();
@@ -942,15 +942,15 @@ public class LevelManager : MonoBehaviour
         }
     }
 
-    public bool CheckEnergy(int i)
+    public bool CheckEnergy(int amount)
     {
         // Time and Movement levels draw on the adventure energy pool; every other gameplay type
         // draws on the classic pool.
         if (instance.gameplayType == GameplayType.Movement || instance.gameplayType == GameplayType.Time)
         {
-            if (ResourcesManager.instance.EnergyAdventure - i >= 0)
+            if (ResourcesManager.instance.EnergyAdventure - amount >= 0)
             {
-                ResourcesManager.instance.EnergyAdventure -= i;
+                ResourcesManager.instance.EnergyAdventure -= amount;
                 PlayerDataLogic.instance.SaveData();
                 return true;
             }
@@ -962,9 +962,9 @@ public class LevelManager : MonoBehaviour
 
         else
         {
-           if (ResourcesManager.instance.EnergyClassic - i >= 0)
+           if (ResourcesManager.instance.EnergyClassic - amount >= 0)
             {
-                ResourcesManager.instance.EnergyClassic -= i;
+                ResourcesManager.instance.EnergyClassic -= amount;
                 PlayerDataLogic.instance.SaveData();
                 return true;
             }
@@ -1511,15 +1511,15 @@ public class LevelManager : MonoBehaviour
     /// Returns the remaining moves after the change; walkthrough rounds neither spend nor count
     /// moves.
     /// </summary>
-    public int DecreaseMovement(int i)
+    public int DecreaseMovement(int amount)
     {
         if (!sudoku.tutorial)
         {
             if (gameplayType == GameplayType.Movement)
             {
-                Movement -= i;
+                Movement -= amount;
             }
-            totalMoves += i;
+            totalMoves += amount;
         }
         return Movement;
     }

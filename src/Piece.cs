@@ -149,16 +149,14 @@ public class Piece : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHan
 	{
         if (!LockedByRoulette)
         {
-			SfxManager.instance.PlaySfx (0, 0);
+			SfxManager.instance.PlaySfx ((int)SFXBuckets.Interface, 0);
 
-        float moveSpeedKeybd = 0;
         // The value is read again from the parent cell, because the cell's value may have changed
         // since Awake.
         if (transform.parent.GetComponent<CellGrid>())
         {
             CellGrid cell = transform.parent.GetComponent<CellGrid>();
             value = cell.valuePenInput;
-            moveSpeedKeybd = 0.5f;
         }
 
         initialPosition = transform.position;
@@ -212,12 +210,12 @@ public class Piece : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHan
         {
             if (dragging)
             {
-                Vector3 v3T = Input.mousePosition;
+                Vector3 pointerPosition = Input.mousePosition;
                 // A fixed depth of 100 from the camera places the piece on a plane for
                 // ScreenToWorldPoint, which needs a distance for a perspective camera.
-                v3T.z = 100f;
+                pointerPosition.z = 100f;
 
-                transform.position = Camera.main.ScreenToWorldPoint(v3T);
+                transform.position = Camera.main.ScreenToWorldPoint(pointerPosition);
             }
 		}
 	}
@@ -286,9 +284,9 @@ public class Piece : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHan
     }
 
     //Función para activar o desactivar la posibilidad de arrastrar la pieza.
-    private void DisableOrEnablePiece(bool value)
+    private void DisableOrEnablePiece(bool available)
     {
-        if (!value)
+        if (!available)
         {
             image.raycastTarget = false;
             if (alien != null)

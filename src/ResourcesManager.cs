@@ -89,7 +89,6 @@ public class ResourcesManager : MonoBehaviour {
 			return energyAdventure;
 		}
 		set {
-			int valueTemp = value;
 			energyAdventure = value;
 			if (OnEnergyAdventureChange != null) {
 				OnEnergyAdventureChange (value);
@@ -139,7 +138,6 @@ public class ResourcesManager : MonoBehaviour {
 			return energyClassic;
 		}
 		set {
-			int valueTemp = value;
 			energyClassic = value;
 			if (OnEnergyClassicChange != null) {
 				OnEnergyClassicChange (value);

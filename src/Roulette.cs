@@ -197,10 +197,10 @@ public class Roulette : MonoBehaviour
 	public void	GoForwardsAnalogic() {
 		// Speed grows with the number of queued steps, so longer runs turn faster.
 		timeCounter += Time.deltaTime * velocityFactor + Time.deltaTime * accelerationFactor * Mathf.Abs (goToAnalogic);
-		float tmpState = timeCounter / duration;
+		float progress = timeCounter / duration;
 		// Progress past one slot advances just once and restarts from zero, so a frame never skips
 		// a slot.
-		while (tmpState > 1) {
+		while (progress > 1) {
 			for (int i = 0; i < roulettePieces.Count; i++) {
 				if (roulettePieces [i].numPosition < bezierPoints.Length - 1) {
 					roulettePieces [i].numPosition++;
@@ -208,28 +208,28 @@ public class Roulette : MonoBehaviour
 					roulettePieces [i].numPosition = 0;
 				}
 			}
-			tmpState = 0;
+			progress = 0;
 			timeCounter = 0;
 			goToAnalogic--;
 		}
 		for (int i = 0; i < roulettePieces.Count; i++) {
 			if (roulettePieces[i].numPosition < bezierPoints.Length - 1) {
-				roulettePieces[i].piece.transform.position = BezierCurve.GetPoint (bezierPoints [roulettePieces[i].numPosition], bezierPoints [roulettePieces[i].numPosition + 1], tmpState);
+				roulettePieces[i].piece.transform.position = BezierCurve.GetPoint (bezierPoints [roulettePieces[i].numPosition], bezierPoints [roulettePieces[i].numPosition + 1], progress);
 			} else {
-				roulettePieces[i].piece.transform.position = BezierCurve.GetPoint (bezierPoints [roulettePieces[i].numPosition], bezierPoints [0], tmpState);
+				roulettePieces[i].piece.transform.position = BezierCurve.GetPoint (bezierPoints [roulettePieces[i].numPosition], bezierPoints [0], progress);
 			}				
 		}
 	}
 
 	public void	GoBackwardsAnalogic() {
 		timeCounter -= Time.deltaTime * velocityFactor + Time.deltaTime * accelerationFactor * Mathf.Abs (goToAnalogic);
-		float tmpState = timeCounter / duration;
-		while (tmpState < 0) {
+		float progress = timeCounter / duration;
+		while (progress < 0) {
 			goToAnalogic++;
 			// When the last queued step is undone the piece stays at the slot start instead of
 			// moving back another slot.
 			if (goToAnalogic == 0) {
-				tmpState = 0;
+				progress = 0;
 				timeCounter = 0;
 			} else {
 				for (int i = 0; i < roulettePieces.Count; i++) {
@@ -239,15 +239,15 @@ public class Roulette : MonoBehaviour
 						roulettePieces [i].numPosition = bezierPoints.Length - 1;
 					}
 				}
-				tmpState = 1;
+				progress = 1;
 				timeCounter = duration;
 			}
 		}
 		for (int i = 0; i < roulettePieces.Count; i++) {
 			if (roulettePieces[i].numPosition < bezierPoints.Length - 1) {
-				roulettePieces[i].piece.transform.position = BezierCurve.GetPoint (bezierPoints [roulettePieces[i].numPosition], bezierPoints [roulettePieces[i].numPosition + 1], tmpState);
+				roulettePieces[i].piece.transform.position = BezierCurve.GetPoint (bezierPoints [roulettePieces[i].numPosition], bezierPoints [roulettePieces[i].numPosition + 1], progress);
 			} else {
-				roulettePieces[i].piece.transform.position = BezierCurve.GetPoint (bezierPoints [roulettePieces[i].numPosition], bezierPoints [0], tmpState);
+				roulettePieces[i].piece.transform.position = BezierCurve.GetPoint (bezierPoints [roulettePieces[i].numPosition], bezierPoints [0], progress);
 			}				
 		}
 	}

@@ -71,9 +71,9 @@ public class ShopManager : MonoBehaviour
     public void SetShopElements()
     {
         LayoutElement[] elementsInList = shop.transform.GetComponentsInChildren<LayoutElement>();
-        foreach (LayoutElement l in elementsInList)
+        foreach (LayoutElement element in elementsInList)
         {
-            shopElements.Add(l.gameObject);
+            shopElements.Add(element.gameObject);
         }
     }
     //PURCHASED COINS

@@ -249,13 +249,13 @@ public class SudokuBoard : MonoBehaviour
     private bool CheckIfCompletedRow(CellGrid cell)
     {
         bool rowComplete = true;
-        int colCheck = cell.rowSuperGridIndex;
+        int rowCheck = cell.rowSuperGridIndex;
 
         for (int i = 0; i < sudoku.sizeGrid; i++)
         {
             // Only Blank and Pencil cells count as open; Pen, Hinted and Solved cells all count as
             // filled.
-            if (gridCells[colCheck, i].DrawMode == DrawCellMode.Blank || gridCells[colCheck, i].DrawMode == DrawCellMode.Pencil)
+            if (gridCells[rowCheck, i].DrawMode == DrawCellMode.Blank || gridCells[rowCheck, i].DrawMode == DrawCellMode.Pencil)
             {
                 rowComplete = false;
             }
@@ -263,7 +263,7 @@ public class SudokuBoard : MonoBehaviour
 
         if (rowComplete)
         {
-            InstantiateHorizontalComet(gridCells[colCheck, 0]);
+            InstantiateHorizontalComet(gridCells[rowCheck, 0]);
         }
 
         return rowComplete;
@@ -272,10 +272,10 @@ public class SudokuBoard : MonoBehaviour
     private void InstantiateHorizontalComet(CellGrid cell)
     {
         Vector3 pos = new Vector3(cell.gameObject.transform.position.x, cell.gameObject.transform.position.y, 0);
-        GameObject instance = (GameObject)Instantiate(comet, pos, Quaternion.identity);
-        instance.SetActive(true);
+        GameObject cometInstance = Instantiate(comet, pos, Quaternion.identity);
+        cometInstance.SetActive(true);
         // Each comet removes itself after 7 seconds.
-        Destroy(instance, 7f);
+        Destroy(cometInstance, 7f);
     }
 
     private void InstantiateVerticalComet(CellGrid cell)
@@ -283,9 +283,9 @@ public class SudokuBoard : MonoBehaviour
         Vector3 pos = new Vector3(cell.gameObject.transform.position.x, cell.gameObject.transform.position.y, 0);
         // The -90 degree turn about Z sends the same comet prefab down the column instead of
         // across the row.
-        GameObject instance = (GameObject)Instantiate(comet, pos, Quaternion.identity * Quaternion.Euler(0.0f, 0.0f, -90));
-        instance.SetActive(true);
-        Destroy(instance, 7f);
+        GameObject cometInstance = Instantiate(comet, pos, Quaternion.identity * Quaternion.Euler(0.0f, 0.0f, -90));
+        cometInstance.SetActive(true);
+        Destroy(cometInstance, 7f);
     }
 
     IEnumerator CompleteAnimation(CellGrid cell, float timer)

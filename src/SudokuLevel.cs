@@ -29,7 +29,7 @@ public class SudokuLevel
     public int reward2Stars;
     public int reward3Stars;
 
-    public SudokuLevel(int i)
+    public SudokuLevel(int levelNumber)
     {
         unlocked = false;
         tutorial = false;
@@ -37,7 +37,7 @@ public class SudokuLevel
         score = -1;
         numWorld = 0;
         stars = 0;
-        numLevel = i;
+        numLevel = levelNumber;
         numSudoku = 0;
         difficulType = DifficultyType.Easy;
         gameplayType = GameplayType.Time;

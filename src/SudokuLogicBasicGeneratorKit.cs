@@ -16,7 +16,7 @@ public class SudokuLogicBasicGeneratorKit : ISudokuLogic
 	{
 		// Whatever count is asked for, it ends up between 17 and 61 clues.
 		numCellsSolved = Mathf.Clamp (numCellsSolved, 17, 61);
-		int safeCount = 0;
+		int swapCount = 0;
 
 		// Integer Random.Range excludes the maximum, so the pattern choice is 1..8 and each sector
 		// option is 1..4; the last branch is taken whenever the two sector options differ or are
@@ -121,49 +121,49 @@ public class SudokuLogicBasicGeneratorKit : ISudokuLogic
 				}
 			}
 		}
-		// Values are stored 0..8. The loop below runs exactly 1000 swaps, and safeCount is used
+		// Values are stored 0..8. The loop below runs exactly 1000 swaps, and swapCount is used
 		// only as its counter.
-		int first = 0, place1 = 0;
-		int[,] n1 = new int[1, 9];
-		int[,] n2 = new int[1, 9];
-		int[,] n3 = new int[9, 1];
-		int[,] n4 = new int[9, 1];
-		for (; safeCount < 1000; safeCount++) {
+		int first = 0, second = 0;
+		int[,] firstRow = new int[1, 9];
+		int[,] secondRow = new int[1, 9];
+		int[,] firstColumn = new int[9, 1];
+		int[,] secondColumn = new int[9, 1];
+		for (; swapCount < 1000; swapCount++) {
 			// The sum of three products of three values in 1..2 is 3..24; divided by 3 and less 1
 			// that gives 0..7, so first stays between 0 and 7 and never reaches 8.
 			first = (Random.Range(1, 3) * Random.Range(1, 3) * Random.Range(1, 3) + Random.Range(1, 3) * Random.Range(1, 3) * 
 				Random.Range(1, 3) + Random.Range(1, 3) * Random.Range(1, 3) * Random.Range(1, 3)) / 3 - 1;
 			if (first >= 0 && first <= 2) {
-				place1 = Random.Range(0, 2);
-				// place1 comes from two of the three slots in first's band (0..1, 3..4, 6..7).
+				second = Random.Range(0, 2);
+				// second comes from two of the three slots in first's band (0..1, 3..4, 6..7).
 				// When first is the third slot (2 or 5) any draw differs; when it is one of the
 				// two, the loop retries until the other slot comes up.
-				for (; place1 == first; place1 = Random.Range(0, 2)) {
+				for (; second == first; second = Random.Range(0, 2)) {
 				}
 			} else if (first >= 3 && first <= 5) {
-				place1 = Random.Range(3, 5);
-				for (; place1 == first; place1 = Random.Range(3, 5)) {
+				second = Random.Range(3, 5);
+				for (; second == first; second = Random.Range(3, 5)) {
 				}
 			} else if (first >= 6 && first <= 8) {
-				place1 = Random.Range(6, 8);
-				for (; place1 == first; place1 = Random.Range(6, 8)) {
+				second = Random.Range(6, 8);
+				for (; second == first; second = Random.Range(6, 8)) {
 				}
 			}
 
 			// Swapping two rows in the same band keeps every row, column and box complete.
 			for (int i = 0; i < 9; i++) {
-				n1 [0, i] = sudoku.cells [first, i].valueSol;
-				n2 [0, i] = sudoku.cells [place1, i].valueSol;
-				sudoku.cells [first, i].valueSol = n2 [0, i];
-				sudoku.cells [place1, i].valueSol = n1 [0, i];
+				firstRow [0, i] = sudoku.cells [first, i].valueSol;
+				secondRow [0, i] = sudoku.cells [second, i].valueSol;
+				sudoku.cells [first, i].valueSol = secondRow [0, i];
+				sudoku.cells [second, i].valueSol = firstRow [0, i];
 			}
 			// The same indices are then swapped as columns, which stay inside one stack of boxes,
 			// so the grid stays valid.
 			for (int i = 0; i < 9; i++) {
-				n3 [i, 0] = sudoku.cells [i, first].valueSol;
-				n4 [i, 0] = sudoku.cells [i, place1].valueSol;
-				sudoku.cells [i, first].valueSol = n4 [i, 0];
-				sudoku.cells [i, place1].valueSol = n3 [i, 0];
+				firstColumn [i, 0] = sudoku.cells [i, first].valueSol;
+				secondColumn [i, 0] = sudoku.cells [i, second].valueSol;
+				sudoku.cells [i, first].valueSol = secondColumn [i, 0];
+				sudoku.cells [i, second].valueSol = firstColumn [i, 0];
 			}
 		}
 		// Half the time each row is mirrored left to right.
@@ -171,13 +171,14 @@ public class SudokuLogicBasicGeneratorKit : ISudokuLogic
 			ReverseArray (sudoku);
 		}
 		CreateClues (sudoku, numCellsSolved);
-		int pre = 0;
-		// pre < 1 allows at most one refill-then-trim pass, so the loop never runs more than once.
-		while (pre < 1 && FillEmptyGroups (sudoku)) {
+		int refillPasses = 0;
+		// refillPasses < 1 allows at most one refill-then-trim pass, so the loop never runs more
+		// than once.
+		while (refillPasses < 1 && FillEmptyGroups (sudoku)) {
 			RemoveClues (sudoku, numCellsSolved);
-			pre++;
+			refillPasses++;
 		}
-		if (pre >= 1) {
+		if (refillPasses >= 1) {
 			Debug.Log ("TOO MANY LOOPS");
 		}
 
@@ -224,21 +225,21 @@ public class SudokuLogicBasicGeneratorKit : ISudokuLogic
 		int index = 0;
 		int numCellsResolve = 0;
 		List <int> cellsList = new List<int> ();
-		List <CellSudoku> cellsToResolve = new List<CellSudoku> ();
+		List <CellSudoku> solvedCells = new List<CellSudoku> ();
 		for (int i = 0; i < sudoku.sizeGrid; i++) {
 			for (int j = 0; j < sudoku.sizeGrid; j++) {
 				if (sudoku.cells [i, j].solved) {
-					cellsToResolve.Add (sudoku.cells [i, j]);
+					solvedCells.Add (sudoku.cells [i, j]);
 					numCellsResolve++;
 				} 
 			}
 		}
-		for (int i = 0; i < cellsToResolve.Count; i++) {
+		for (int i = 0; i < solvedCells.Count; i++) {
 			cellsList.Add (i);
 		}
 		for (int i = 0; i < (numCellsResolve - numCellsToSolve); i++) {
 			index = Random.Range (0, cellsList.Count);
-			CellSudoku cell = cellsToResolve [cellsList [index]];
+			CellSudoku cell = solvedCells [cellsList [index]];
 			cell.solved = false;
 			cellsList.Remove (cellsList [index]);
 		}
@@ -251,23 +252,23 @@ public class SudokuLogicBasicGeneratorKit : ISudokuLogic
 	public bool FillEmptyGroups (Sudoku sudoku)
 	{
 		bool isFilled = false;
-		int sumCellsSolved = 0;
+		int emptyGroupTally = 0;
 		List <List<CellSudoku>> horizontalGroup = new List<List<CellSudoku>> ();
 		List <List<CellSudoku>> verticalGroup = new List<List<CellSudoku>> ();
 		List <List<CellSudoku>> gridGroup = new List<List<CellSudoku>> ();
 
 		for (int i = 0; i < sudoku.sizeGrid; i++) {
 			int numCellUnsolved = 0;
-			List <CellSudoku> gridCells = new List<CellSudoku> ();
+			List <CellSudoku> horizontalCells = new List<CellSudoku> ();
 			for (int j = 0; j < sudoku.sizeGrid; j++) {
 				if (!sudoku.cells [i, j].solved) {
 					numCellUnsolved++;
-					gridCells.Add (sudoku.cells [i, j]);
+					horizontalCells.Add (sudoku.cells [i, j]);
 				}
 			} 
 			if (numCellUnsolved >= sudoku.sizeGrid) {
-				horizontalGroup.Add (gridCells);
-				sumCellsSolved += 1;
+				horizontalGroup.Add (horizontalCells);
+				emptyGroupTally += 1;
 			}
 		}
 
@@ -284,9 +285,9 @@ public class SudokuLogicBasicGeneratorKit : ISudokuLogic
 				// This test is always true here, so each empty column adds 2 to the tally.
 				if (numCellUnsolved >= sudoku.sizeGrid) {
 					verticalGroup.Add (verticalCells);
-					sumCellsSolved += 1;
+					emptyGroupTally += 1;
 				}
-				sumCellsSolved += 1;
+				emptyGroupTally += 1;
 			}
 		}
 
@@ -309,9 +310,9 @@ public class SudokuLogicBasicGeneratorKit : ISudokuLogic
 				if (numCellUnsolved >= sudoku.sizeGrid) {
 					if (numCellUnsolved >= sudoku.sizeGrid) {
 						gridGroup.Add (gridCells);
-						sumCellsSolved += 1;
+						emptyGroupTally += 1;
 					}
-					sumCellsSolved += 1;
+					emptyGroupTally += 1;
 				}
 			}
 		}
@@ -321,24 +322,24 @@ public class SudokuLogicBasicGeneratorKit : ISudokuLogic
 		// A cell already marked can be drawn again, so a pass may lower the tally without adding a
 		// clue. Boxes are filled first, then rows, then columns; a box or row leaves its list once
 		// it has a clue.
-		while (sumCellsSolved > 9) {
+		while (emptyGroupTally > 9) {
 			if (gridGroup.Count > 0) {
 				List <CellSudoku> cells = gridGroup [(Random.Range (0, gridGroup.Count))];
 				cells [Random.Range (0, cells.Count)].solved = true;
 				gridGroup.Remove (cells);
 				isFilled = true;
-				sumCellsSolved--;
+				emptyGroupTally--;
 			} else if (horizontalGroup.Count > 0) {
 				List <CellSudoku> cells = horizontalGroup [(Random.Range (0, horizontalGroup.Count))];
 				cells [Random.Range (0, cells.Count)].solved = true;
 				horizontalGroup.Remove (cells);
 				isFilled = true;
-				sumCellsSolved--;
+				emptyGroupTally--;
 			} else {
 				List <CellSudoku> cells = verticalGroup [Random.Range (0, verticalGroup.Count)];
 				cells [Random.Range (0, cells.Count)].solved = true;
 				isFilled = true;
-				sumCellsSolved--;
+				emptyGroupTally--;
 			}
 		}
 

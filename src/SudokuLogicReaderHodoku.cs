@@ -14,21 +14,21 @@ public class SudokuLogicReaderHodoku : ISudokuLogic
 		Sudoku sudoku = new Sudoku (sizeX, sizeY);
 		List <int> cellsSolved = new List<int> ();
 		List <int> cellsSol = new List<int> ();
-		TextAsset easyTXT = new TextAsset ();
-		TextAsset easyTXTSol = new TextAsset ();
+		TextAsset puzzleText = new TextAsset ();
+		TextAsset solutionText = new TextAsset ();
 
 		switch (currentSudokuLevel.difficulType) {
 		case DifficultyType.Easy:
-			easyTXTSol = (TextAsset)Resources.Load ("SudokuLevels/EasySol");
-			easyTXT = (TextAsset)Resources.Load ("SudokuLevels/Easy");
+			solutionText = (TextAsset)Resources.Load ("SudokuLevels/EasySol");
+			puzzleText = (TextAsset)Resources.Load ("SudokuLevels/Easy");
 			break;
 		case DifficultyType.Medium:
-			easyTXTSol = (TextAsset)Resources.Load ("SudokuLevels/MediumSol");
-			easyTXT = (TextAsset)Resources.Load ("SudokuLevels/Medium");
+			solutionText = (TextAsset)Resources.Load ("SudokuLevels/MediumSol");
+			puzzleText = (TextAsset)Resources.Load ("SudokuLevels/Medium");
 			break;
 		case DifficultyType.Hard:
-			easyTXTSol = (TextAsset)Resources.Load ("SudokuLevels/HardSol");
-			easyTXT = (TextAsset)Resources.Load ("SudokuLevels/Hard");
+			solutionText = (TextAsset)Resources.Load ("SudokuLevels/HardSol");
+			puzzleText = (TextAsset)Resources.Load ("SudokuLevels/Hard");
 			break;
 		}
 		// For non-Classic play, numSudoku counts from 1 and picks the line; Classic play picks a
@@ -37,14 +37,14 @@ public class SudokuLogicReaderHodoku : ISudokuLogic
 		if (LevelManager.instance.sudoku.gameplayType == GameplayType.Classic) {
 			// Trailing line breaks are trimmed first, so Split counts no empty last line that the
 			// parse below would fail on.
-			string data = easyTXTSol.text.TrimEnd();
+			string data = solutionText.text.TrimEnd();
 			string[] rows = System.Text.RegularExpressions.Regex.Split(data, "\n|\r\n");
 			numberLevel = Random.Range (0, rows.Length);
 		}
 		// The solution is parsed before the clue line, and both read the same line number so the
 		// two stay matched.
-		cellsSol = parseSelectedLineToSudoku (cellsSol, easyTXTSol, numberLevel, sudoku.sizeGrid * sudoku.sizeGrid);
-		cellsSolved = parseSelectedLineToSudoku (cellsSolved, easyTXT, numberLevel, sudoku.sizeGrid * sudoku.sizeGrid);
+		cellsSol = parseSelectedLineToSudoku (cellsSol, solutionText, numberLevel, sudoku.sizeGrid * sudoku.sizeGrid);
+		cellsSolved = parseSelectedLineToSudoku (cellsSolved, puzzleText, numberLevel, sudoku.sizeGrid * sudoku.sizeGrid);
 
 		for (int i = 0; i < sudoku.sizeGrid; i++) {
 			for (int j = 0; j < sudoku.sizeGrid; j++) {
@@ -58,8 +58,8 @@ public class SudokuLogicReaderHodoku : ISudokuLogic
 			}
 		}
 		// 0..3 quarter turns.
-		int numReflections = Random.Range (0, 4);
-		for (int i = 0; i < numReflections; i++) {
+		int numRotations = Random.Range (0, 4);
+		for (int i = 0; i < numRotations; i++) {
 			sudoku = RotateMatrix (sudoku);
 		}
 		// Nine swaps of two different digits across the whole grid. This is the relabeling step.

@@ -28,18 +28,18 @@ public class TutorialPanelController : MonoBehaviour
 	{
 		switch (mood) {
 		case KoalaMood.Normal:
-			koalaAnimator.SetInteger ("Mood", 0);
+			koalaAnimator.SetInteger ("Mood", (int)KoalaMood.Normal);
 			break;
 		case KoalaMood.Tutorial:
-			koalaAnimator.SetInteger ("Mood", 1);
+			koalaAnimator.SetInteger ("Mood", (int)KoalaMood.Tutorial);
 			SfxManager.instance.PlaySfx ((int)SoundType.GameSounds, (int)GameSound.Talking);
 			break;
 		case KoalaMood.Sad:
-			koalaAnimator.SetInteger ("Mood", 2);
+			koalaAnimator.SetInteger ("Mood", (int)KoalaMood.Sad);
 			SfxManager.instance.PlaySfx ((int)SoundType.GameSounds, (int)GameSound.Sad);
 			break;
 		case KoalaMood.Happy:
-			koalaAnimator.SetInteger ("Mood", 3);
+			koalaAnimator.SetInteger ("Mood", (int)KoalaMood.Happy);
 			SfxManager.instance.PlaySfx ((int)SoundType.GameSounds, (int)GameSound.Happy);
 			break;
 		}

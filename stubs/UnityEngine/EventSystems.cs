@@ -98,7 +98,7 @@ namespace UnityEngine.EventSystems
             IBeginDragHandler begin = Handler<IBeginDragHandler>(go);
             IDragHandler drag = Handler<IDragHandler>(go);
             if (begin == null && drag == null) return false;
-            GameObject dragged = ((Component)(object)(begin ?? (object)drag)).gameObject;
+            GameObject dragged = ((Component)(begin ?? (object)drag)).gameObject;
             MoveTo(go);
             PointerEventData data = new PointerEventData { pointerDrag = dragged, position = go.transform.position };
             if (begin != null) Engine.Guard(() => begin.OnBeginDrag(data));

@@ -6,7 +6,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-public class MenuJobsTests
+public class MenuTests
 {
     static ResourcesManager Stock { get { return ResourcesManager.instance; } }
     static int ClassicPerVideo { get { return DateTime.Now.DayOfWeek is DayOfWeek.Saturday or DayOfWeek.Sunday ? 2 : 1; } }

@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5 to 12 played in the Level scene, then the rules they rest on.</summary>
-public class LevelJobsTests
+/// <summary>Play in the Level scene, then the rules it rests on.</summary>
+public class LevelTests
 {
     static CellGrid[] Cells { get { Assert.Equal("Level", Game.Scene); return SudokuBoard.instance.gridCells.Cast<CellGrid>().ToArray(); } }
     static CellGrid[] Open { get { return Cells.Where(c => c.DrawMode == DrawCellMode.Blank || c.DrawMode == DrawCellMode.Pencil).ToArray(); } }
@@ -45,10 +45,10 @@ public class LevelJobsTests
 
     static void Continue(int times) { for (int i = 0; i < times; i++) Play.Do("click Continue"); }
 
-    // ------------------------------------------------------------------ the jobs
+    // ------------------------------------------------------------------ play
 
     [Fact]
-    public void Job5_WalkthroughsGuideEachTaskAndUnlockTheNextLevelThenClassic()
+    public void WalkthroughsGuideEachTaskAndUnlockTheNextLevelThenClassic()
     {
         Play.Fresh();
         List<SudokuLevel> levels = LevelLibrary.instance.sudokuLevels;
@@ -111,7 +111,7 @@ public class LevelJobsTests
     }
 
     [Fact]
-    public void Job6_TimedLevelCountsDownAfterTheCountdownAndSellsTwentySeconds()
+    public void TimedLevelCountsDownAfterTheCountdownAndSellsTwentySeconds()
     {
         Play.Fresh();
         ResourcesManager.instance.ExtraTime = 10;
@@ -158,7 +158,7 @@ public class LevelJobsTests
     }
 
     [Fact]
-    public void Job7_MovesLevelSpendsAMoveAPieceThenTheStockThenSellsThree()
+    public void MovesLevelSpendsAMoveAPieceThenTheStockThenSellsThree()
     {
         Play.Fresh();
         ResourcesManager.instance.ExtraMove = 2;
@@ -180,7 +180,7 @@ public class LevelJobsTests
     }
 
     [Fact]
-    public void Job8_BoardPlayFromTheLevelLineWithPiecesMarksEffectsAndReset()
+    public void BoardPlayFromTheLevelLineWithPiecesMarksEffectsAndReset()
     {
         Play.Fresh();
         Adventure(7);
@@ -217,7 +217,7 @@ public class LevelJobsTests
     }
 
     [Fact]
-    public void Job9_WinScoresStarsCoinsUnlocksKeepsTheBestAndSaves()
+    public void WinScoresStarsCoinsUnlocksKeepsTheBestAndSaves()
     {
         Play.Fresh();
         Adventure(5);
@@ -248,7 +248,7 @@ public class LevelJobsTests
     }
 
     [Fact]
-    public void Job10_BoostersHintACellARegionClearWrongPiecesAndAreBoughtByVideo()
+    public void BoostersHintACellARegionClearWrongPiecesAndAreBoughtByVideo()
     {
         Play.Fresh();
         Adventure(7);
@@ -278,7 +278,7 @@ public class LevelJobsTests
     }
 
     [Fact]
-    public void Job11_RetryAndNextCostEnergyWithAdsAndExitGoesBack()
+    public void RetryAndNextCostEnergyWithAdsAndExitGoesBack()
     {
         Play.Fresh();
         ResourcesManager r = ResourcesManager.instance;
@@ -325,7 +325,7 @@ public class LevelJobsTests
     }
 
     [Fact]
-    public void Job12_ClassicBoardsByDifficultyResumeWithTimeAndCluesAndAWinClearsThem()
+    public void ClassicBoardsByDifficultyResumeWithTimeAndCluesAndAWinClearsThem()
     {
         Play.Fresh();
         Classic("Hard");
@@ -365,7 +365,7 @@ public class LevelJobsTests
         Assert.Null(LevelLibrary.instance.classicSudoku);
     }
 
-    // ------------------------------------------------------------------ the rules they rest on
+    // ------------------------------------------------------------------ the rules
 
     [Fact]
     public void DropsOnAGivenAHintOrTheSameCellAreRefusedAndCostNoMove()
